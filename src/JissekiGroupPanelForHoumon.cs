@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using fensaRex.ShokiShuuchuuJissekiKanri.Data;
+using fensaRex.ShokiShuuchuuJissekiKanri.common;
 using fensaRex.ShokiShuuchuuJissekiKanri.Jisseki;
 using System.ComponentModel;
 

@@ -4,6 +4,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using fensaRex.ShokiShuuchuuJissekiKanri.Data;
+using fensaRex.ShokiShuuchuuJissekiKanri.common;
 using System.Collections.Generic;
 
 namespace fensaRex.ShokiShuuchuuJissekiKanri
@@ -218,8 +219,8 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri
 			this.label4 = new System.Windows.Forms.Label();
 			this.label2 = new System.Windows.Forms.Label();
 			this.label1 = new System.Windows.Forms.Label();
-			this.KaigiHidukeBox = new fensaRex.ShokiShuuchuuJissekiKanri.HidukeTextBox();
-			this.KaigiShoyouJikanBox = new fensaRex.ShokiShuuchuuJissekiKanri.NumTextBox();
+			this.KaigiHidukeBox = new fensaRex.ShokiShuuchuuJissekiKanri.common.HidukeTextBox();
+			this.KaigiShoyouJikanBox = new fensaRex.ShokiShuuchuuJissekiKanri.common.NumTextBox();
 			this.tableLayoutPanel1.SuspendLayout();
 			this.SuspendLayout();
 			// 

@@ -5,9 +5,6 @@ using System.Drawing;
 
 using fensaRex.ShokiShuuchuuJissekiKanri.common;
 using fensaRex.ShokiShuuchuuJissekiKanri.Data;
-using fensaRex.ShokiShuuchuuJissekiKanri.Data.JissekiDataSetTableAdapters;
-using fensaRex.ShokiShuuchuuJissekiKanri.Data.TaishouDataSetTableAdapters;
-using fensaRex.ShokiShuuchuuJissekiKanri.Data.SettingDataSetTableAdapters;
 
 namespace fensaRex.ShokiShuuchuuJissekiKanri.Jisseki
 {

@@ -7,6 +7,7 @@ using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using fensaRex.ShokiShuuchuuJissekiKanri.common;
 using fensaRex.ShokiShuuchuuJissekiKanri.Data;
+using fensaRex.ShokiShuuchuuJissekiKanri.Kiroku;
 
 namespace fensaRex.ShokiShuuchuuJissekiKanri.Jisseki
 {
@@ -544,11 +545,11 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Jisseki
         /// Works out the cost for this person from the unsaved values on screen, not from stored
         /// rows.
         /// </summary>
-        private Hiyou.HiyouKeisanArgs CalcHiyouGoukei()
+        private common.Hiyou.HiyouKeisanArgs CalcHiyouGoukei()
         {
             var jissek = GenerateTempJissekiTable();
 
-            var hiyouKeisan = new Hiyou.HiyouKeisan();
+            var hiyouKeisan = new common.Hiyou.HiyouKeisan();
             hiyouKeisan.SetJissekiTable(jissek);
 
             var args = hiyouKeisan.Calc(this.Key.TaishoushaID);

@@ -20,6 +20,8 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.common
             base.Dispose(disposing);
         }
 
+        [Category("追加項目")]
+        [Description("項目IDを取得、設定します")]
         public int ItemID { get; set; }
 
         private string valueChecked = "1";

@@ -1,0 +1,12 @@
+namespace fensaRex.ShokiShuuchuuJissekiKanri.common
+{
+    /// <summary>
+    /// チーム選択の方法
+    /// </summary>
+    public enum TeamSelectMode
+    {
+        NA,
+        Single,
+        Multi
+    }
+}
