@@ -198,5 +198,23 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Tests
             SettingDataSet.Nendo = 2020;
             Assert.Equal(string.Format("(計算不可:職種単価不明({0}))", shokushu), new HiyouKeisan().Calc(P1).Status);
         }
+
+        [Fact]
+        public void SettingsAndPasswordHashAreSavedInTheSettingsFolder()
+        {
+            SettingDataSet.Save();
+            AccountDataSet.SetPassword("himitsu-123");
+            Assert.True(AccountDataSet.CheckPassword("himitsu-123"));
+            Assert.False(AccountDataSet.CheckPassword("himitsu-124"));
+            Assert.Equal(1, AccountDataSet.AccountTable.Count);
+
+            var saved = new SettingDataSet();
+            saved.ReadXml(Path.Combine(Dir.AppDataPath, "settings.xml"));
+            Assert.Equal(Area, saved.Setting.FindByItemKey("AreaID").ItemValue);
+            Assert.Equal("2019", saved.Setting.FindByItemKey("Nendo").ItemValue);
+            var files = Directory.GetFiles(Dir.AppDataPath);
+            Assert.Equal(2, files.Length);
+            Assert.DoesNotContain(files, f => File.ReadAllText(f).Contains("himitsu"));
+        }
     }
 }
