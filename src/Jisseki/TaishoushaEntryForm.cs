@@ -956,7 +956,7 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Jisseki
             if(ctrl != null)
             {
                 // Changes whatever was typed into the short ID form when the box loses focus.
-                ctrl.Text = TaishoushaID.GetShortID(ctrl.Text);
+                ctrl.Text = TaishoushaID.GetShortID(ctrl.Text) ?? "";
             }
         }
     }

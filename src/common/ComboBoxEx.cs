@@ -9,20 +9,21 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.common
     public class ComboBoxEx : ComboBox
     {
         /// <summary>
-        /// 選択または文字列が変更された場合はtrue。読み込み後は呼び出し側でクリアします。
+        /// 利用者が選択または文字列を変更した場合はtrue。
+        /// プログラムからの値の設定（読み込み、選択イベントによるクリア）では変わりません。
         /// </summary>
         public bool Modified { get; set; }
 
-        protected override void OnSelectedIndexChanged(EventArgs e)
+        protected override void OnSelectionChangeCommitted(EventArgs e)
         {
             Modified = true;
-            base.OnSelectedIndexChanged(e);
+            base.OnSelectionChangeCommitted(e);
         }
 
-        protected override void OnTextChanged(EventArgs e)
+        protected override void OnTextUpdate(EventArgs e)
         {
             Modified = true;
-            base.OnTextChanged(e);
+            base.OnTextUpdate(e);
         }
     }
 }
