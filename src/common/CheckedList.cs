@@ -35,6 +35,13 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.common {
 			}
 			return base.GetHashCode();
 		}
+		/// <summary>
+		/// Items with equal keys are equal, so the set holds one item per key and ContainsKey finds it.
+		/// </summary>
+		public override bool Equals( object obj ) {
+			var other = obj as CheckedListItem<KeyType, ValueType>;
+			return other != null && object.Equals( Key, other.Key );
+		}
 		
 	}
 	/// <summary>
