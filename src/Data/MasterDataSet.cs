@@ -13,6 +13,7 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Data
     {
         #region 静的メンバー
         private static MasterDataSet master;
+        private static readonly object loadLock = new object();
         private static readonly Dictionary<string, ItemSelectionMasterDataTable> selectionMasters = new Dictionary<string, ItemSelectionMasterDataTable>();
 
         /// <summary>
@@ -22,13 +23,17 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Data
         {
             get
             {
-                if (master == null)
+                // 読込中の別スレッドからの参照を待たせる（二重読込の防止）
+                lock (loadLock)
                 {
-                    var ds = new MasterDataSet();
-                    InitMasters(ds);
-                    master = ds;
+                    if (master == null)
+                    {
+                        var ds = new MasterDataSet();
+                        InitMasters(ds);
+                        master = ds;
+                    }
+                    return master;
                 }
-                return master;
             }
             set { master = value; }
         }
@@ -58,25 +63,24 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Data
         /// </summary>
         public static void InitMasters(MasterDataSet ds)
         {
-            foreach (DataTable table in ds.Tables)
+            lock (loadLock)
             {
-                CSV.Import(Path.Combine(MasterDirectory, table.TableName + ".csv"), table, true);
-            }
-
-            selectionMasters.Clear();
-            foreach (ItemSelectionMasterRow row in ds.ItemSelectionMaster.Rows)
-            {
-                ItemSelectionMasterDataTable table;
-                if (!selectionMasters.TryGetValue(row.ItemSubType, out table))
+                foreach (DataTable table in ds.Tables)
                 {
-                    table = new ItemSelectionMasterDataTable();
-                    selectionMasters.Add(row.ItemSubType, table);
+                    CSV.Import(Path.Combine(MasterDirectory, table.TableName + ".csv"), table, true);
                 }
-                table.ImportRow(row);
-            }
-            foreach (var table in selectionMasters.Values)
-            {
-                table.AcceptChanges();
+
+                selectionMasters.Clear();
+                foreach (ItemSelectionMasterRow row in ds.ItemSelectionMaster.Rows)
+                {
+                    ItemSelectionMasterDataTable table;
+                    if (!selectionMasters.TryGetValue(row.ItemSubType, out table))
+                    {
+                        table = new ItemSelectionMasterDataTable();
+                        selectionMasters.Add(row.ItemSubType, table);
+                    }
+                    table.ImportRow(row);
+                }
             }
         }
 
