@@ -142,7 +142,6 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Data
         public TeamBasicItemMasterDataTable TeamBasicItemMaster { get { return (TeamBasicItemMasterDataTable)Tables["TeamBasicItemMaster"]; } }
         public TeamReportMasterDataTable TeamReportMaster { get { return (TeamReportMasterDataTable)Tables["TeamReportMaster"]; } }
         public TeamReportValueRangeMasterDataTable TeamReportValueRangeMaster { get { return (TeamReportValueRangeMasterDataTable)Tables["TeamReportValueRangeMaster"]; } }
-
         #endregion
 
         #region テーブル・行の共通部分
