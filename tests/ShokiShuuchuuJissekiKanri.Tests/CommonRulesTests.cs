@@ -4,6 +4,8 @@ using System.Windows.Forms;
 using fensaRex.ShokiShuuchuuJissekiKanri.common;
 using Xunit;
 
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace fensaRex.ShokiShuuchuuJissekiKanri.Tests
 {
     public class CommonRulesTests
