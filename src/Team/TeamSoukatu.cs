@@ -926,6 +926,7 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Team
         {
             //列を追加する
             int i = assjkDataGridView1.Columns.Add(new DataGridViewTextBoxColumn());
+            assjkDataGridView1.Columns[i].MinimumWidth = 2;
             assjkDataGridView1.Columns[i].Width = 2;
             //行に対してパディングセルを挿入する
             foreach (var item in FilledColumnIndexList.Keys)
