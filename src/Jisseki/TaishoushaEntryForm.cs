@@ -878,8 +878,9 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Jisseki
                 default:
                     // Closing for any reason other than shutdown, Task Manager or Application.Exit
                     // only hides the form, so the same instance and its built panels can be shown
-                    // again.
-                    if (e.Cancel == false)
+                    // again. A modal form is left to close: ShowDialog keeps the instance anyway,
+                    // and under Mono a modal form that only hides leaves its owner disabled.
+                    if (e.Cancel == false && !this.Modal)
                     {
                         this.Hide();
                         e.Cancel = true;

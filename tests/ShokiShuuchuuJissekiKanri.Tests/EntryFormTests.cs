@@ -46,9 +46,8 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Tests
         }
 
         /// <summary>The Shown handler builds the person form; this lets it run.</summary>
-        static void Shown(TaishoushaEntryForm form)
+        static void Built(TaishoushaEntryForm form)
         {
-            form.Show();
             for (int i = 0; i < 3000 && !All(form).OfType<KaigiPanel>().Any(); i++)
             {
                 Application.DoEvents();
@@ -66,26 +65,36 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Tests
         public void PersonFormSavesWhatIsEntered()
         {
             string dir = Start();
+            using (var owner = new Form())
             using (var form = new TaishoushaEntryForm(TaishoushaEntryForm.TaishoushaEntryFormMode.AddNew, P1))
             {
-                Shown(form);
-                var panels = All(form).OfType<JissekiGroupPanel>().ToList();
-                Func<int, Control> item = id => panels.Select(p => p.GetControl(id, 0)).First(c => c != null);
-                item(12).Text = "80";
-                item(11).Text = "女";
-                var visit = All(form).OfType<HoumonPanel>().Single(p => p.ItemSubNo == 0);
-                visit.GetControl((int)ID.HoumonHiduke).Text = "2024/05/01";
-                visit.GetControl((int)ID.HoumonShoyouJikan).Text = "60";
-                visit.GetControl((int)ID.HoumonTantouShokushu).Text = "保健師";
-                All(form).OfType<KaigiPanel>().Single(p => p.ItemSubNo == 0).GetControl((int)ID.KaigiShoyouJikan).Text = "30";
+                owner.Show();
+                bool openAfterCancel = false;
+                var messages = Run(() => form.ShowDialog(owner), Later(f =>
+                {
+                    Built(form);
+                    var panels = All(form).OfType<JissekiGroupPanel>().ToList();
+                    Func<int, Control> item = id => panels.Select(p => p.GetControl(id, 0)).First(c => c != null);
+                    item(12).Text = "80";
+                    item(11).Text = "女";
+                    var visit = All(form).OfType<HoumonPanel>().Single(p => p.ItemSubNo == 0);
+                    visit.GetControl((int)ID.HoumonHiduke).Text = "2024/05/01";
+                    visit.GetControl((int)ID.HoumonShoyouJikan).Text = "60";
+                    visit.GetControl((int)ID.HoumonTantouShokushu).Text = "保健師";
+                    All(form).OfType<KaigiPanel>().Single(p => p.ItemSubNo == 0).GetControl((int)ID.KaigiShoyouJikan).Text = "30";
 
-                // Not saved yet: the question comes before the form hides itself, and Cancel keeps it open.
-                Assert.Equal(new[] { "新規対象者を保存せずに閉じますか？" }, Run(() => form.Close()));
-                Assert.True(form.Visible);
+                    // Not saved yet: the question comes before the form's own closing handler,
+                    // and the answer Cancel keeps it open.
+                    form.Close();
+                    openAfterCancel = form.Visible;
+                    Click(form, "SaveButton");
+                    form.Close();
+                }));
 
-                Assert.Equal(new[] { "保存しました。" }, Run(() => Click(form, "SaveButton")));
-                Assert.Empty(Run(() => form.Close()));
-                Assert.False(form.Visible);
+                Assert.Equal(new[] { "新規対象者を保存せずに閉じますか？", "保存しました。" }, messages);
+                Assert.True(openAfterCancel);
+                Application.DoEvents();
+                Assert.True(owner.Enabled);
             }
 
             var saved = new JissekiDataSet();
@@ -110,7 +119,8 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Tests
             JissekiDataSet.GetTaishoushaRow(JissekiDataSet.Master.Jisseki, P1);
             using (var form = new TaishoushaEntryForm(TaishoushaEntryForm.TaishoushaEntryFormMode.Edit, P1))
             {
-                Shown(form);
+                form.Show();
+                Built(form);
                 var sheet = All(form).OfType<JissekiGroupPanel>().Select(p => p.GetControl((int)ID.MonsinDASC, 0)).OfType<QuestionsPanel>().Single();
                 var results = new List<object>();
                 var messages = Run(() => Click(sheet, "DetailButton"), Later(f =>
