@@ -28,9 +28,9 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Jisseki
             table.Columns.Add("枝番", typeof(int));
             table.Columns.Add("値", typeof(string));
 
-            // チーム情報の行は除き、対象者・グループ・枝番・項目の表示順に並べる
+            // チーム情報の行と値のない行は除き、対象者・グループ・枝番・項目の表示順に並べる
             var rows = JissekiDataSet.Master.Jisseki
-                .Where(x => !TaishoushaID.IsTaishoushaIDForTeam(x.TaishoushaID))
+                .Where(x => !TaishoushaID.IsTaishoushaIDForTeam(x.TaishoushaID) && !string.IsNullOrEmpty(x.ItemValue))
                 .Select(x => new { Jisseki = x, Item = MasterDataSet.Master.ItemMaster.FindByItemID(x.ItemID) })
                 .OrderBy(x => x.Jisseki.TaishoushaID)
                 .ThenBy(x => x.Item == null || x.Item.IsItemGroupNull() ? "" : x.Item.ItemGroup)

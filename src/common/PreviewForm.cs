@@ -41,6 +41,9 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.common
                 case DialogResult.Yes:
                 case DialogResult.OK:
                     pd.PrinterSettings = printDialog1.PrinterSettings;
+                    // Mono's preview leaves its preview controller on the document, which would
+                    // send this print to the preview again; the default controller prints.
+                    pd.PrintController = new PrintControllerWithStatusDialog(new System.Drawing.Printing.StandardPrintController());
                     pd.Print();
                     break;
             }

@@ -14,15 +14,22 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Tests
     /// <summary>
     /// Issue 6: new ID, ID change, person print and person CSV.
     /// </summary>
-    public class PersonFormsTests
+    [Collection("static data")]
+    public class PersonFormsTests : System.IDisposable
     {
+        readonly string dir = NewMachine();
+
+        public void Dispose()
+        {
+            Directory.Delete(dir, true);
+        }
+
         const string A = "13101012-000001";
         const string B = "13101012-000002";
 
         /// <summary>Two persons with an age (item 12) and a team record, saved.</summary>
-        static string TwoPersons()
+        void TwoPersons()
         {
-            string dir = NewMachine();
             SettingDataSet.AreaID = "13101012";
             var m = JissekiDataSet.Master;
             m.Jisseki.AddJissekiRow(A, 12, 0, "80");
@@ -33,7 +40,6 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Tests
             m.Taishousha.Merge(JissekiDataSet.GetTaishoushaMaster(m.Jisseki));
             m.AcceptChanges();
             JissekiDataSet.SaveJisseki();
-            return dir;
         }
 
         [Fact]
@@ -58,7 +64,7 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Tests
         [Fact]
         public void ChangeIDMovesEveryRowAndRefusesAUsedOne()
         {
-            string dir = TwoPersons();
+            TwoPersons();
             var m = JissekiDataSet.Master;
             using (var form = new ChangeIDForm(A))
             {
@@ -117,7 +123,8 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Tests
         [Fact]
         public void CsvExportWritesThePersonsAndTheirValues()
         {
-            string dir = TwoPersons();
+            TwoPersons();
+            JissekiDataSet.Master.Jisseki.AddJissekiRow(B, 13, 0, "");
             using (var form = new ExportTaishoushaData())
             {
                 form.Show();

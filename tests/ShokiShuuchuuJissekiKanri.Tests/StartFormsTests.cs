@@ -11,8 +11,16 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Tests
     /// <summary>
     /// Issue 5: first start, login and the settings menu's terminal-code change.
     /// </summary>
-    public class StartFormsTests
+    [Collection("static data")]
+    public class StartFormsTests : System.IDisposable
     {
+        readonly string dir = NewMachine();
+
+        public void Dispose()
+        {
+            Directory.Delete(dir, true);
+        }
+
         static void FillAccount(Form form, string areaID, string password, string confirm)
         {
             Field<TeamIDBox>(form, "teamIDBox1").Text = areaID;
@@ -23,7 +31,6 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Tests
         [Fact]
         public void FirstStartSavesWhatTheNextLoginAccepts()
         {
-            NewMachine();
             Assert.Equal(0, AccountDataSet.AccountTable.Count);
 
             using (var form = new EditPasswordForm())
@@ -59,7 +66,6 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Tests
         [Fact]
         public void TerminalCodeChangeKeepsTheDataOpenAndReboots()
         {
-            string dir = NewMachine();
             SettingDataSet.AreaID = "13101012";
             SettingDataSet.Save();
             AccountDataSet.SetPassword("old");
