@@ -256,6 +256,7 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri
             this.TaishoushaListGrid.TabIndex = 0;
             this.TaishoushaListGrid.CellContentClick += new System.Windows.Forms.DataGridViewCellEventHandler(this.TaishoushaListGrid_CellContentClick);
             this.TaishoushaListGrid.CellContextMenuStripNeeded += new System.Windows.Forms.DataGridViewCellContextMenuStripNeededEventHandler(this.TaishoushaListGrid_CellContextMenuStripNeeded);
+            this.TaishoushaListGrid.CellMouseClick += new System.Windows.Forms.DataGridViewCellMouseEventHandler(this.TaishoushaListGrid_CellMouseClick);
             this.TaishoushaListGrid.CellEndEdit += new System.Windows.Forms.DataGridViewCellEventHandler(this.TaishoushaListGrid_CellEndEdit);
             this.TaishoushaListGrid.CellFormatting += new System.Windows.Forms.DataGridViewCellFormattingEventHandler(this.TaishoushaListGrid_CellFormatting);
             this.TaishoushaListGrid.CellPainting += new System.Windows.Forms.DataGridViewCellPaintingEventHandler(this.TaishoushaListGrid_CellPainting);

@@ -510,6 +510,18 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri
         }
 
         /// <summary>
+        /// Mono's DataGridView never raises CellContextMenuStripNeeded, so under Mono a right
+        /// click asks that handler for the menu and shows it.
+        /// </summary>
+        private void TaishoushaListGrid_CellMouseClick(object sender, DataGridViewCellMouseEventArgs e)
+        {
+            if (e.Button != MouseButtons.Right || Type.GetType("Mono.Runtime") == null) return;
+            var args = new DataGridViewCellContextMenuStripNeededEventArgs(e.ColumnIndex, e.RowIndex);
+            this.TaishoushaListGrid_CellContextMenuStripNeeded(sender, args);
+            if (args.ContextMenuStrip != null) args.ContextMenuStrip.Show(Control.MousePosition);
+        }
+
+        /// <summary>
         /// 対象行における 集計対象情報 の真偽を取得する
         /// </summary>
         /// <param name="allRowsTrue"></param>
