@@ -7,10 +7,6 @@ using System.Windows.Forms;
 using fensaRex.ShokiShuuchuuJissekiKanri.common;
 using fensaRex.ShokiShuuchuuJissekiKanri.Data;
 
-// Forms made on two test threads at once crash Mono's Windows Forms (the test host dies in about
-// half of the runs), so the tests run one at a time.
-[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
-
 namespace fensaRex.ShokiShuuchuuJissekiKanri.Tests
 {
     /// <summary>
