@@ -17,7 +17,8 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Tests
     /// Issue 4: the person form, the DASC sheet, the team indicators and the person filter, opened
     /// as the program opens them, on the shipped masters.
     /// </summary>
-    public class EntryFormTests
+    [Collection("static data")]
+    public class EntryFormTests : IDisposable
     {
         const string Area = "13101011";
         const string P1 = Area + "-000001";
@@ -25,12 +26,17 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Tests
         const string P3 = Area + "-000003";
         const string P4 = "13101021-000001";
 
-        static string Start()
+        readonly string dir = NewMachine();
+
+        public EntryFormTests()
         {
-            string dir = NewMachine();
             SettingDataSet.AreaID = Area;
             SettingDataSet.Nendo = 2024;
-            return dir;
+        }
+
+        public void Dispose()
+        {
+            Directory.Delete(dir, true);
         }
 
         static IEnumerable<Control> All(Control c)
@@ -64,7 +70,6 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Tests
         [Fact]
         public void PersonFormSavesWhatIsEntered()
         {
-            string dir = Start();
             using (var owner = new Form())
             using (var form = new TaishoushaEntryForm(TaishoushaEntryForm.TaishoushaEntryFormMode.AddNew, P1))
             {
@@ -114,7 +119,6 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Tests
         [Fact]
         public void DascSheetGivesScoreAndWanderingFlag()
         {
-            Start();
             JissekiDataSet.Master.Jisseki.AddJissekiRow(P1, 12, 0, "80");
             JissekiDataSet.GetTaishoushaRow(JissekiDataSet.Master.Jisseki, P1);
             using (var form = new TaishoushaEntryForm(TaishoushaEntryForm.TaishoushaEntryFormMode.Edit, P1))
@@ -155,7 +159,6 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Tests
         /// <summary>P1, P2: year 2024 (P1 handed over); P3: 2025; P4: another team, 2024.</summary>
         static void AddPeople()
         {
-            Start();
             var j = JissekiDataSet.Master.Jisseki;
             foreach (var p in new[] { new[] { P1, "2024", "80" }, new[] { P2, "2024", "70" }, new[] { P3, "2025", "90" }, new[] { P4, "2024", "60" } })
             {
