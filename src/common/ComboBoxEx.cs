@@ -20,6 +20,18 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.common
             base.OnSelectionChangeCommitted(e);
         }
 
+        /// <summary>
+        /// Monoはキーボードでの選択ではSelectionChangeCommittedを発生させないので、フォーカスがあるときの選択変更も利用者の変更とします。
+        /// </summary>
+        protected override void OnSelectedIndexChanged(EventArgs e)
+        {
+            if (Focused)
+            {
+                Modified = true;
+            }
+            base.OnSelectedIndexChanged(e);
+        }
+
         protected override void OnTextUpdate(EventArgs e)
         {
             Modified = true;
