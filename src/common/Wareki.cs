@@ -10,6 +10,8 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.common
         public static DateTimeFormatInfo warekiFormatInfo = null;
 
         static int _id = 0;
+        // Era dates (R06.05.01) parse only in a Japanese culture; under Mono the current culture follows LANG.
+        static readonly CultureInfo parseCulture = new CultureInfo("ja-JP");
 
         static Wareki()
         {
@@ -86,25 +88,25 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.common
         {
             if (hiduke == null) return false;
             DateTime result = DateTime.Today;
-            return DateTime.TryParse(hiduke, out result);
+            return DateTime.TryParse(hiduke, parseCulture, DateTimeStyles.None, out result);
 
         }
 
         //日付に変換して返す
         public static DateTime ToDate(string hiduke)
         {
-            return DateTime.Parse(hiduke);
+            return DateTime.Parse(hiduke, parseCulture);
 
         }
 
         public static bool TryParse(string hiduke, out DateTime result)
         {
-            return DateTime.TryParse(hiduke, out result);
+            return DateTime.TryParse(hiduke, parseCulture, DateTimeStyles.None, out result);
         }
 
         public static DateTime Parse(string hiduke)
         {
-            return DateTime.Parse(hiduke);
+            return DateTime.Parse(hiduke, parseCulture);
         }
 
         //元号の漢字を返す
