@@ -9,8 +9,9 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.common
 {
     /// <summary>
     /// 繰り返し入力欄（訪問・会議など）の基底パネル
+    /// 保存後にグループパネルが変更フラグをクリアできるよう、IJissekiSingleValueControlを実装します。
     /// </summary>
-    public class RepeatablePanel : UserControl
+    public class RepeatablePanel : UserControl, IJissekiSingleValueControl
     {
         /// <summary>
         /// 繰り返し番号
@@ -25,6 +26,11 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.common
         {
             get { return modified; }
             set { modified = value; }
+        }
+
+        public void ClearModifiedFlag()
+        {
+            Modified = false;
         }
 
         /// <summary>
