@@ -62,7 +62,7 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri
             this.cTaishoushaID = new System.Windows.Forms.DataGridViewTextBoxColumn();
             this.cCreated = new System.Windows.Forms.DataGridViewTextBoxColumn();
             this.cLastUpdated = new System.Windows.Forms.DataGridViewTextBoxColumn();
-            this.cShuukeiTaishou = new System.Windows.Forms.DataGridViewCheckBoxColumn();
+            this.cShuukeiTaishou = new fensaRex.ShokiShuuchuuJissekiKanri.common.DataGridViewCheckBoColumnEx();
             this.cNendo = new System.Windows.Forms.DataGridViewTextBoxColumn();
             this.cSex = new System.Windows.Forms.DataGridViewTextBoxColumn();
             this.cAge = new System.Windows.Forms.DataGridViewTextBoxColumn();
@@ -620,7 +620,7 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri
         /// Column values are strings "1" and "0", matching what the handlers write into
         /// ShuukeiTaishousha.
         /// </summary>
-        private DataGridViewCheckBoxColumn cShuukeiTaishou;
+        private fensaRex.ShokiShuuchuuJissekiKanri.common.DataGridViewCheckBoColumnEx cShuukeiTaishou;
         private DataGridViewTextBoxColumn cNendo;
         private DataGridViewTextBoxColumn cSex;
         private DataGridViewTextBoxColumn cAge;
