@@ -1045,7 +1045,7 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Jisseki
 
     private void printDocument1_PrintPage(object sender, System.Drawing.Printing.PrintPageEventArgs e)
     {
-      System.Drawing.Rectangle bounds = PrintUnit.SetPointUnit(e);
+      System.Drawing.Rectangle bounds = PrintUnit.SetPointUnit(sender, e);
       // Title
       String fontName = "Meiryo UI";
       float gridFontSize = 9.0F;

@@ -86,7 +86,7 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Kiroku
 
         private void printDocument1_PrintPage(object sender, PrintPageEventArgs e)
         {
-            Rectangle bounds = PrintUnit.SetPointUnit(e);
+            Rectangle bounds = PrintUnit.SetPointUnit(sender, e);
             string fontName = "Meiryo UI";
             Font font = new Font(fontName, 12.0F);
 
