@@ -28,9 +28,10 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Tests
 
         /// <summary>
         /// Runs action. Each modal form it opens is passed once to onDialog; each message box is
-        /// closed and its text returned. After 20 s every modal form is closed, so nothing hangs.
+        /// closed and its text returned (answered by answer, when given). After 20 s every modal
+        /// form is closed, so nothing hangs.
         /// </summary>
-        public static List<string> Run(Action action, Action<Form> onDialog = null)
+        public static List<string> Run(Action action, Action<Form> onDialog = null, DialogResult answer = DialogResult.None)
         {
             var messages = new List<string>();
             var handled = new HashSet<Form>();
@@ -45,7 +46,14 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Tests
                         if (text != null)
                         {
                             messages.Add((string)text.GetValue(f));
-                            f.Close();
+                            if (answer != DialogResult.None)
+                            {
+                                f.DialogResult = answer;
+                            }
+                            else
+                            {
+                                f.Close();
+                            }
                         }
                         else if (DateTime.Now > deadline)
                         {
