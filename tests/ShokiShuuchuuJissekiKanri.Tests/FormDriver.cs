@@ -28,9 +28,10 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Tests
 
         /// <summary>
         /// Runs action. Each modal form it opens is passed once to onDialog; each message box is
-        /// closed and its text returned. After 20 s every modal form is closed, so nothing hangs.
+        /// closed and its text returned (answered OK when ok says so). After 20 s every modal form is
+        /// closed, so nothing hangs.
         /// </summary>
-        public static List<string> Run(Action action, Action<Form> onDialog = null)
+        public static List<string> Run(Action action, Action<Form> onDialog = null, Func<string, bool> ok = null)
         {
             var messages = new List<string>();
             var handled = new HashSet<Form>();
@@ -45,7 +46,14 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Tests
                         if (text != null)
                         {
                             messages.Add((string)text.GetValue(f));
-                            f.Close();
+                            if (ok != null && ok((string)text.GetValue(f)))
+                            {
+                                f.DialogResult = DialogResult.OK;
+                            }
+                            else
+                            {
+                                f.Close();
+                            }
                         }
                         else if (DateTime.Now > deadline)
                         {
