@@ -173,5 +173,164 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Tests
             var lines = File.ReadAllLines(file, CSV.SJISEncoding);
             Assert.Contains(lines, l => l.Contains("\"対象者数\",\"2\""));
         }
+
+        [Fact]
+        public void DataFilesAreWritten()
+        {
+            AddPeople(P1, P2);
+            JissekiDataSet.Master.Jisseki.AddJissekiRow(Terminal + "-チーム", (int)ID.TeamHiyouHeikin, 2024, "3000");
+            string dat = Path.Combine(dir, "実績-" + Terminal + ".dat");
+            string persons = Path.Combine(dir, "persons.csv");
+            string team = Path.Combine(dir, "team.csv");
+            using (var form = new ExportDataForm())
+            {
+                form.Show();
+                // 提出用データ
+                Assert.Equal(new[] { "保存しました。" }, Run(() => Click(form, "menuButton1"), Later(f => ChooseFile(f, dat))));
+                // 対象者情報CSV: its own window, saved from there
+                Assert.Equal(new[] { "保存しました。" }, Run(() => Click(form, "exportTaishoushaCSVButton"), f =>
+                {
+                    if (f is ExportTaishoushaData)
+                    {
+                        f.BeginInvoke((Action)(() => { Click(f, "saveButton"); f.Close(); }));
+                    }
+                    else
+                    {
+                        Later(x => ChooseFile(x, persons))(f);
+                    }
+                }));
+                // チーム情報CSV
+                Assert.Equal(new[] { "保存しました。" }, Run(() => Click(form, "exportTeamCSVButton"), Later(f => ChooseFile(f, team))));
+            }
+
+            var sent = Load(Terminal, dat);
+            Assert.Equal(JissekiDataSet.Master.Jisseki.Count, sent.Jisseki.Count);
+            Assert.Equal("保健師", JissekiDataSet.GetJissekiValue(sent.Jisseki, P1, ID.HoumonTantouShokushu, 0));
+            var personLines = File.ReadAllLines(persons, CSV.SJISEncoding);
+            Assert.Contains(personLines, l => l.StartsWith("\"" + P2 + "\"") && l.EndsWith("\"75\""));
+            var teamLines = File.ReadAllLines(team, CSV.SJISEncoding);
+            Assert.Equal(2, teamLines.Length);
+            Assert.Equal("\"" + Terminal + "\",\"2024\",\"チーム費用平均\",\"4001\",\"チーム員会議の平均費用\",\"3000\"", teamLines[1]);
+        }
+
+        /// <summary>Waits, pumping messages, until the form's status line reads text.</summary>
+        static void WaitForStatus(Form form, string text)
+        {
+            var status = Field<Label>(form, "statusLabel");
+            for (int i = 0; i < 1000 && status.Text != text; i++)
+            {
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(10);
+            }
+        }
+
+        [Fact]
+        public void AnotherTerminalsSubmissionIsMergedInIntegrationMode()
+        {
+            // The terminal 13101012 writes its submission file...
+            AddPeople(P1, P2);
+            string file = Path.Combine(dir, "実績-" + Terminal + ".dat");
+            JissekiDataSet.SaveJisseki(JissekiDataSet.Master, file);
+
+            // ...which the team's integration terminal (team code 1310101) merges; it holds the
+            // main terminal's data with the team's rates.
+            JissekiDataSet.Master = new JissekiDataSet();
+            SettingDataSet.AreaID = "1310101";
+            var j = JissekiDataSet.Master.Jisseki;
+            j.AddJissekiRow("13101011-000001", 12, 0, "70");
+            j.AddJissekiRow("13101011-チーム", (int)ID.TeamHiyouHeikin, 2024, "3000");
+            j.AddJissekiRow("13101011-チーム", MasterDataSet.GetItemID("チーム費用", "保健師"), 2024, "4000");
+            JissekiDataSet.Master.Taishousha.Merge(JissekiDataSet.GetTaishoushaMaster(j));
+            using (var form = new ImportForm())
+            {
+                var messages = Run(() => form.ShowDialog(), Later(f =>
+                {
+                    Field<TextBox>(form, "textBoxEx5").Text = file;
+                    Click(form, "mergeDataButton");
+                    WaitForStatus(form, "取込を完了しました。");
+                    form.Close();
+                }), m => m.Contains("で統合します"));
+
+                Assert.Equal(new[] { "ファイル '" + file + "' を\r\n地域ID " + Terminal + " で統合します。", "取込を完了しました。" }, messages);
+                Assert.False(Field<Panel>(form, "ImportVer1DataPanel").Enabled);
+            }
+
+            var merged = Load("1310101", Path.Combine(dir, "data", Dir.DataFileName));
+            Assert.Equal(new[] { "13101011-000001", P1, P2 }, merged.Jisseki.Select(x => x.TaishoushaID).Where(x => !x.Contains("チーム")).Distinct().OrderBy(x => x));
+            // the merged terminal's costs are recalculated with the team's rates
+            Assert.Equal("5,500.0", JissekiDataSet.GetJissekiValue(merged.Jisseki, P1, ID.Hiyou, 0));
+            Assert.Equal(new[] { "13101011-000001", P1, P2 }, JissekiDataSet.Master.Taishousha.Select(x => x.TaishoushaID).OrderBy(x => x));
+        }
+
+        /// <summary>
+        /// A Ver.2 data folder: settings with the 7-digit team ID, and jisseki.dat in the same
+        /// container under that ID, holding a person with a visit and the team's rate.
+        /// </summary>
+        static void WriteVer2Data()
+        {
+            Directory.CreateDirectory(Dir.OldVersions.V2JissekiDataDirectory);
+            var settings = new SettingDataSet();
+            settings.Setting.AddSettingRow("AreaID", "1310101");
+            settings.WriteXml(Path.Combine(Dir.OldVersions.V2JissekiDataDirectory, "settings.xml"));
+            var v2 = new JissekiDataSet();
+            v2.Jisseki.AddJissekiRow("1310101-000005", 12, 0, "81");
+            v2.Jisseki.AddJissekiRow("1310101-000005", (int)ID.HoumonShoyouJikan, 0, "30");
+            v2.Jisseki.AddJissekiRow("1310101-チーム", (int)ID.TeamHiyouHeikin, 2024, "2500");
+            string areaID = SettingDataSet.AreaID;
+            SettingDataSet.AreaID = "1310101";
+            JissekiDataSet.SaveJisseki(v2, Dir.OldVersions.V2DataFilePath);
+            SettingDataSet.AreaID = areaID;
+        }
+
+        static List<string> ImportVer2(ImportForm form, Action<ImportForm> fill)
+        {
+            return Run(() => form.ShowDialog(), Later(f =>
+            {
+                fill(form);
+                Click(form, "importPreviousVersionDataButton");
+                form.Close();
+            }));
+        }
+
+        [Fact]
+        public void Ver2DataIsTakenInFromTheMenu()
+        {
+            WriteVer2Data();
+            JissekiDataSet.Master.Jisseki.AddJissekiRow(P1, 12, 0, "80");
+            using (var form = new ImportForm())
+            {
+                var messages = ImportVer2(form, f =>
+                {
+                    var tabs = Field<TabControl>(f, "ImportModeTab");
+                    tabs.SelectedTab = Field<TabPage>(f, "tabPage1");
+                    Assert.Equal("Ver.2のデータを取込", tabs.SelectedTab.Text);
+                    Field<TextBox>(f, "fileNameTextBox").Text = Dir.OldVersions.V2DataFilePath;
+                    Field<TextBox>(f, "ver1DataAreaCdBox").Text = "1310101";
+                });
+                Assert.Equal(new[] { "取込を完了しました。" }, messages);
+            }
+
+            // the Ver.2 data replaces the terminal's own
+            var saved = Load(Terminal, Path.Combine(dir, "data", Dir.DataFileName)).Jisseki;
+            Assert.Equal("81", JissekiDataSet.GetJissekiValue(saved, Terminal + "-000005", 12, 0));
+            Assert.Equal("30", JissekiDataSet.GetJissekiValue(saved, Terminal + "-000005", ID.HoumonShoyouJikan, 0));
+            Assert.Equal("2500", JissekiDataSet.GetJissekiValue(saved, Terminal + "-チーム", ID.TeamHiyouHeikin, 2024));
+            Assert.Null(JissekiDataSet.GetJissekiValue(saved, P1, 12, 0));
+            Assert.Equal(new[] { Terminal + "-000005" }, JissekiDataSet.Master.Taishousha.Select(x => x.TaishoushaID));
+        }
+
+        [Fact]
+        public void Ver2DataFoundAtFirstStartIsOffered()
+        {
+            Assert.False(Dir.OldVersions.V2DataExists);
+            WriteVer2Data();
+            Assert.True(Dir.OldVersions.V2DataExists);
+            // As Program opens it after the first set-up: file and team ID come filled in.
+            using (var form = new ImportForm(ImportFormMode.PreviousVersionData))
+            {
+                Assert.Equal(new[] { "取込を完了しました。" }, ImportVer2(form, f => { }));
+            }
+            Assert.Equal("81", JissekiDataSet.GetJissekiValue(JissekiDataSet.Master.Jisseki, Terminal + "-000005", 12, 0));
+        }
     }
 }
