@@ -120,7 +120,7 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Tests
                     Click(form, "SaveButton");
                     Leave(minutes);
                     form.Close();
-                })), DialogResult.OK);
+                })), m => true);
 
                 Assert.Equal(new[] { "保存しました。" }, messages);
             }
@@ -192,7 +192,7 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Tests
                 var include = Field<ToolStripMenuItem>(main, "tsmShuukeiTaishousha");
                 Assert.True(include.Enabled);
                 Assert.False(Field<ToolStripMenuItem>(main, "tsmShuukeiTaishouOff").Enabled);
-                Assert.Equal(new[] { "対象者ID=" + P1 + "の対象者を集計対象に含めます。" }, Run(() => include.PerformClick(), answer: DialogResult.OK));
+                Assert.Equal(new[] { "対象者ID=" + P1 + "の対象者を集計対象に含めます。" }, Run(() => include.PerformClick(), ok: m => true));
                 Assert.Equal("1", listed(P1));
                 Assert.Equal("1", JissekiDataSet.GetJissekiValue(Saved().Jisseki, P1, ID.ShuukeiTaishousha, 0));
 
@@ -204,7 +204,7 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Tests
                 Assert.Equal("memo", JissekiDataSet.GetJissekiValue(Saved().Jisseki, P2, ID.Memo, 0));
 
                 // 9: the Delete key removes P2 after two confirmations.
-                var messages = Run(() => Call(main, typeof(MainForm), "TaishoushaListGrid_KeyDown", grid, new KeyEventArgs(Keys.Delete)), answer: DialogResult.OK);
+                var messages = Run(() => Call(main, typeof(MainForm), "TaishoushaListGrid_KeyDown", grid, new KeyEventArgs(Keys.Delete)), ok: m => true);
                 Assert.Equal(3, messages.Count);
                 Assert.Equal("削除しました。\r\n(対象者ID=" + P2 + ")", messages[2]);
                 Assert.Equal(1, grid.Rows.Count);
@@ -213,7 +213,7 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Tests
                 // Right double-click reloads the masters.
                 MasterDataSet.SelectionMasters.Clear();
                 Assert.Equal(new[] { "マスタの再読込を実行します。" },
-                    Run(() => Call(main, typeof(MainForm), "MainForm_MouseDoubleClick", main, new MouseEventArgs(MouseButtons.Right, 2, 10, 10, 0)), answer: DialogResult.OK));
+                    Run(() => Call(main, typeof(MainForm), "MainForm_MouseDoubleClick", main, new MouseEventArgs(MouseButtons.Right, 2, 10, 10, 0)), ok: m => true));
                 Assert.True(MasterDataSet.SelectionMasters.ContainsKey("性別"));
 
                 // 18: 終了 closes the main window.
