@@ -1235,12 +1235,12 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Team
 
         private void printDocument1_PrintPage(object sender, PrintPageEventArgs e)
         {
-
+            Rectangle margin = PrintUnit.SetPointUnit(sender, e);
             string title = string.Format("チーム指標 [チームID：{0}]", SettingDataSet.AreaID);
             var titleFont = new Font("Meiryo UI", 14);
             SizeF TitleSize = e.Graphics.MeasureString(title, titleFont);
             {
-                Rectangle area = e.MarginBounds;
+                Rectangle area = margin;
                 // The grid area starts one title height below the top margin and loses that
                 // height, so the title and date stay clear of the table.
                 area.Inflate(-5, -5);
@@ -1251,11 +1251,11 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Team
                 assjkDataGridView1.Print(e, area, f);
             }
             {
-                e.Graphics.DrawString(title, titleFont, Brushes.Black, (e.PageBounds.Width - TitleSize.Width) / 2, e.MarginBounds.Top);
+                e.Graphics.DrawString(title, titleFont, Brushes.Black, margin.Left + (margin.Width - TitleSize.Width) / 2, margin.Top);
                 string printDateString = string.Format("作成日時：{0:yyyy年M月d日 H:mm:ss}", System.DateTime.Now);
                 var printFont = new System.Drawing.Font(titleFont.FontFamily, 10);
                 SizeF printDateSize = e.Graphics.MeasureString(printDateString, printFont);
-                e.Graphics.DrawString(printDateString, printFont, Brushes.Black, e.MarginBounds.Right - printDateSize.Width, e.MarginBounds.Top + printDateSize.Height);
+                e.Graphics.DrawString(printDateString, printFont, Brushes.Black, margin.Right - printDateSize.Width, margin.Top + printDateSize.Height);
             }
 
         }
