@@ -39,18 +39,6 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Tests
             Directory.Delete(dir, true);
         }
 
-        static IEnumerable<Control> All(Control c)
-        {
-            foreach (Control x in c.Controls)
-            {
-                yield return x;
-                foreach (var y in All(x))
-                {
-                    yield return y;
-                }
-            }
-        }
-
         /// <summary>The Shown handler builds the person form; this lets it run.</summary>
         static void Built(TaishoushaEntryForm form)
         {
@@ -59,12 +47,6 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Tests
                 Application.DoEvents();
                 System.Threading.Thread.Sleep(10);
             }
-        }
-
-        /// <summary>Runs the action on a dialog once its modal loop is running.</summary>
-        static Action<Form> Later(Action<Form> action)
-        {
-            return f => f.BeginInvoke(action, f);
         }
 
         [Fact]

@@ -21,6 +21,25 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Tests
             return (T)form.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
         }
 
+        /// <summary>The control and all controls inside it, at any depth.</summary>
+        public static IEnumerable<Control> All(Control c)
+        {
+            foreach (Control x in c.Controls)
+            {
+                yield return x;
+                foreach (var y in All(x))
+                {
+                    yield return y;
+                }
+            }
+        }
+
+        /// <summary>Runs the action on a dialog once its modal loop is running.</summary>
+        public static Action<Form> Later(Action<Form> action)
+        {
+            return f => f.BeginInvoke(action, f);
+        }
+
         public static void Click(object form, string buttonField)
         {
             Field<Button>(form, buttonField).PerformClick();

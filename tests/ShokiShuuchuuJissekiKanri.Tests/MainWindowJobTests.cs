@@ -40,18 +40,6 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Tests
             Directory.Delete(dir, true);
         }
 
-        static IEnumerable<Control> All(Control c)
-        {
-            foreach (Control x in c.Controls)
-            {
-                yield return x;
-                foreach (var y in All(x))
-                {
-                    yield return y;
-                }
-            }
-        }
-
         static object Call(object target, Type type, string method, params object[] args)
         {
             return type.GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(target, args);

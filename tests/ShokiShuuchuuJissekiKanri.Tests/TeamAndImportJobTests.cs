@@ -40,24 +40,6 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Tests
             Directory.Delete(dir, true);
         }
 
-        static IEnumerable<Control> All(Control c)
-        {
-            foreach (Control x in c.Controls)
-            {
-                yield return x;
-                foreach (var y in All(x))
-                {
-                    yield return y;
-                }
-            }
-        }
-
-        /// <summary>Runs the action on a dialog once its modal loop is running.</summary>
-        static Action<Form> Later(Action<Form> action)
-        {
-            return f => f.BeginInvoke(action, f);
-        }
-
         /// <summary>Answers a file dialog (Mono's own form) with the given path.</summary>
         static void ChooseFile(Form dialog, string path)
         {
