@@ -18,7 +18,7 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Tests
     /// as the program opens them, on the shipped masters.
     /// </summary>
     [Collection("static data")]
-    public class EntryFormTests : IDisposable
+    public class EntryFormTests : MachineTest
     {
         const string Area = "13101011";
         const string P1 = Area + "-000001";
@@ -26,17 +26,8 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Tests
         const string P3 = Area + "-000003";
         const string P4 = "13101021-000001";
 
-        readonly string dir = NewMachine();
-
-        public EntryFormTests()
+        public EntryFormTests() : base(Area)
         {
-            SettingDataSet.AreaID = Area;
-            SettingDataSet.Nendo = 2024;
-        }
-
-        public void Dispose()
-        {
-            Directory.Delete(dir, true);
         }
 
         /// <summary>The Shown handler builds the person form; this lets it run.</summary>

@@ -117,4 +117,24 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Tests
             }
         }
     }
+
+    /// <summary>
+    /// A test on a fresh temp machine (FormDriver.NewMachine) with the given terminal code and year
+    /// 2024; the folder is removed afterwards.
+    /// </summary>
+    public abstract class MachineTest : IDisposable
+    {
+        protected readonly string dir = FormDriver.NewMachine();
+
+        protected MachineTest(string areaID)
+        {
+            SettingDataSet.AreaID = areaID;
+            SettingDataSet.Nendo = 2024;
+        }
+
+        public void Dispose()
+        {
+            Directory.Delete(dir, true);
+        }
+    }
 }

@@ -20,24 +20,15 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Tests
     /// include/exclude, memo and delete, the year setting, reloading the masters and exit.
     /// </summary>
     [Collection("static data")]
-    public class MainWindowJobTests : IDisposable
+    public class MainWindowJobTests : MachineTest
     {
         const string Area = "13101012";
         const string P1 = Area + "-000001";
         const string P2 = Area + "-000002";
         const string Team = Area + "-チーム";
 
-        readonly string dir = NewMachine();
-
-        public MainWindowJobTests()
+        public MainWindowJobTests() : base(Area)
         {
-            SettingDataSet.AreaID = Area;
-            SettingDataSet.Nendo = 2024;
-        }
-
-        public void Dispose()
-        {
-            Directory.Delete(dir, true);
         }
 
         static object Call(object target, Type type, string method, params object[] args)

@@ -21,23 +21,14 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Tests
     /// Ver.2 import and the merge of other terminals' data, run as the main window opens them.
     /// </summary>
     [Collection("static data")]
-    public class TeamAndImportJobTests : IDisposable
+    public class TeamAndImportJobTests : MachineTest
     {
         const string Terminal = "13101012";
         const string P1 = Terminal + "-000001";
         const string P2 = Terminal + "-000002";
 
-        readonly string dir = NewMachine();
-
-        public TeamAndImportJobTests()
+        public TeamAndImportJobTests() : base(Terminal)
         {
-            SettingDataSet.AreaID = Terminal;
-            SettingDataSet.Nendo = 2024;
-        }
-
-        public void Dispose()
-        {
-            Directory.Delete(dir, true);
         }
 
         /// <summary>Answers a file dialog (Mono's own form) with the given path.</summary>
