@@ -35,7 +35,7 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri
             string newID = TaishoushaID.GetLongID(this.teamID, this.taishoushaIDTextBox1.Text);
 
             JissekiDataSet mstr = JissekiDataSet.Master;
-            if (mstr.Taishousha.Any(x => x.TaishoushaID == newID) || mstr.Jisseki.Any(x => x.TaishoushaID == newID))
+            if (mstr.Taishousha.FindByTaishoushaID(newID) != null || mstr.Jisseki.Any(x => x.TaishoushaID == newID))
             {
                 MsgBox.ShowError(string.Format("対象者ID（{0}）は既に使われています。", newID));
                 return;
@@ -44,9 +44,7 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri
             try
             {
                 // RejectChanges で今回の変更だけを戻せるよう、先に確定させる
-                mstr.Jisseki.AcceptChanges();
-                mstr.MonsinJisseki.AcceptChanges();
-                mstr.Taishousha.AcceptChanges();
+                mstr.AcceptChanges();
 
                 foreach (JissekiDataSet.JissekiRow row in mstr.Jisseki.Where(x => x.TaishoushaID == oldTaishoushaID).ToArray())
                 {
@@ -61,17 +59,13 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri
                     row.TaishoushaID = newID;
                 }
 
-                mstr.Jisseki.AcceptChanges();
-                mstr.MonsinJisseki.AcceptChanges();
-                mstr.Taishousha.AcceptChanges();
+                mstr.AcceptChanges();
 
                 JissekiDataSet.SaveJisseki();
             }
             catch (Exception ex)
             {
-                mstr.Jisseki.RejectChanges();
-                mstr.MonsinJisseki.RejectChanges();
-                mstr.Taishousha.RejectChanges();
+                mstr.RejectChanges();
                 MsgBox.ShowError("対象者IDの変更中にエラーが発生しました。\r\n" + ex.Message);
                 return;
             }

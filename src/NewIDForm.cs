@@ -1,5 +1,4 @@
 using System;
-using System.Linq;
 using System.Windows.Forms;
 
 using fensaRex.ShokiShuuchuuJissekiKanri.Data;
@@ -38,7 +37,7 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri
 
             string id = common.TaishoushaID.GetLongID(SettingDataSet.AreaID, this.taishoushaIDTextBox1.Text);
             this.TaishoushaID = id;
-            this.IsNewTaishoushaID = !JissekiDataSet.Master.Taishousha.Any(x => x.TaishoushaID == id);
+            this.IsNewTaishoushaID = JissekiDataSet.Master.Taishousha.FindByTaishoushaID(id) == null;
 
             this.DialogResult = DialogResult.OK;
         }

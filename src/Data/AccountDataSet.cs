@@ -3,7 +3,6 @@ using System.Data;
 using System.IO;
 using System.Security.Cryptography;
 using System.Text;
-using System.Xml;
 using fensaRex.ShokiShuuchuuJissekiKanri.common;
 
 namespace fensaRex.ShokiShuuchuuJissekiKanri.Data
@@ -37,14 +36,7 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Data
                 if (current == null)
                 {
                     var ds = new AccountDataSet();
-                    if (File.Exists(FilePath))
-                    {
-                        var readerSettings = new XmlReaderSettings { DtdProcessing = DtdProcessing.Prohibit, XmlResolver = null };
-                        using (var reader = XmlReader.Create(FilePath, readerSettings))
-                        {
-                            ds.ReadXml(reader, XmlReadMode.IgnoreSchema);
-                        }
-                    }
+                    SettingDataSet.ReadXmlIfExists(ds, FilePath);
                     current = ds;
                 }
                 return current.Account;

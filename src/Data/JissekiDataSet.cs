@@ -48,7 +48,7 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Data
         /// <summary>引継（"あり" で引継済み）</summary>
         const int HikitsugiItemID = 49;
         /// <summary>ケースの年度</summary>
-        const int NendoItemID = 701;
+        internal const int NendoItemID = 701;
 
         public JissekiDataSet()
         {
@@ -247,9 +247,6 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Data
                 {
                     t = table.NewTaishoushaRow();
                     t.TaishoushaID = id;
-                    t.ShuukeiTaishousha = "1";
-                    t.Fukusuukai = "FALSE";
-                    t.Closed = false;
                     table.AddTaishoushaRow(t);
                     dic.Add(id, t);
                 }

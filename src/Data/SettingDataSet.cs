@@ -28,14 +28,7 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Data
                 if (current == null)
                 {
                     var ds = new SettingDataSet();
-                    if (File.Exists(FilePath))
-                    {
-                        var readerSettings = new XmlReaderSettings { DtdProcessing = DtdProcessing.Prohibit, XmlResolver = null };
-                        using (var reader = XmlReader.Create(FilePath, readerSettings))
-                        {
-                            ds.ReadXml(reader, XmlReadMode.IgnoreSchema);
-                        }
-                    }
+                    ReadXmlIfExists(ds, FilePath);
                     current = ds;
                 }
                 return current;
@@ -45,6 +38,19 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Data
         static string FilePath
         {
             get { return Path.Combine(Dir.AppDataPath, "settings.xml"); }
+        }
+
+        /// <summary>ファイルがあれば、外部の内容を取りに行かずに ds に読み込む</summary>
+        internal static void ReadXmlIfExists(DataSet ds, string file)
+        {
+            if (File.Exists(file))
+            {
+                var readerSettings = new XmlReaderSettings { DtdProcessing = DtdProcessing.Prohibit, XmlResolver = null };
+                using (var reader = XmlReader.Create(file, readerSettings))
+                {
+                    ds.ReadXml(reader, XmlReadMode.IgnoreSchema);
+                }
+            }
         }
 
         static string GetValue(string key)

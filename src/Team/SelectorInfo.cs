@@ -13,15 +13,10 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Team
         /// <summary>チェック対象の長さ</summary>
         public int Length { get; private set; }
 
-        protected SelectorInfo parentInfo;
-        protected CheckedListViewEx listView;
-
         public SelectorInfo(int posStart, int length, SelectorInfo parentInfo, CheckedListViewEx listView)
         {
             this.PosStart = posStart;
             this.Length = length;
-            this.parentInfo = parentInfo;
-            this.listView = listView;
         }
 
         /// <summary>

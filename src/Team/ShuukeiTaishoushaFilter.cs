@@ -10,11 +10,6 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Team
     public class ShuukeiTaishoushaFilter
     {
         /// <summary>
-        /// 年度の項目ID
-        /// </summary>
-        private const int NendoItemID = 701;
-
-        /// <summary>
         /// 引継ありの者のみ対象
         /// </summary>
         public bool ShuuryoushaOnly { get; set; }
@@ -46,7 +41,7 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Team
             return JissekiDataSet.GetTaishoushaIDList(ShuuryoushaOnly)
                 .Where(id => TeamFilter.HitCheck(id)
                     && (NendoFilter.Count == 0
-                        || NendoFilter.Contains(JissekiDataSet.GetJissekiValue(JissekiDataSet.Master.Jisseki, id, NendoItemID, 0))))
+                        || NendoFilter.Contains(JissekiDataSet.GetJissekiValue(JissekiDataSet.Master.Jisseki, id, JissekiDataSet.NendoItemID, 0))))
                 .ToList();
         }
     }
