@@ -84,22 +84,23 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri
 
         private void AddTaishoushaButton_Click(object sender, EventArgs e)
         {
-            NewIDForm form = new NewIDForm();
-            DialogResult ret = form.ShowDialog();
-            string taishoushaID;
-            switch (ret) {
-                case DialogResult.OK:
-                    taishoushaID = form.TaishoushaID;
-                    // OK with an existing ID opens the entry form in Edit mode instead of creating
-                    // a duplicate; any result other than OK does nothing.
-                    if (form.IsNewTaishoushaID) {
-                        this.OpenTaishoushaEntryForm(TaishoushaEntryForm.TaishoushaEntryFormMode.AddNew, taishoushaID);
-                    }
-                    else {
-                        this.OpenTaishoushaEntryForm(TaishoushaEntryForm.TaishoushaEntryFormMode.Edit, taishoushaID);
-                    }
-                    this.UpdateRecordCountLabel();
-                    break;
+            using (NewIDForm form = new NewIDForm()) {
+                DialogResult ret = form.ShowDialog();
+                string taishoushaID;
+                switch (ret) {
+                    case DialogResult.OK:
+                        taishoushaID = form.TaishoushaID;
+                        // OK with an existing ID opens the entry form in Edit mode instead of creating
+                        // a duplicate; any result other than OK does nothing.
+                        if (form.IsNewTaishoushaID) {
+                            this.OpenTaishoushaEntryForm(TaishoushaEntryForm.TaishoushaEntryFormMode.AddNew, taishoushaID);
+                        }
+                        else {
+                            this.OpenTaishoushaEntryForm(TaishoushaEntryForm.TaishoushaEntryFormMode.Edit, taishoushaID);
+                        }
+                        this.UpdateRecordCountLabel();
+                        break;
+                }
             }
         }
 
@@ -149,7 +150,9 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri
                     this.forms.Add(form);
                 }
             }
-            form.ShowDialog();
+            using (form) {
+                form.ShowDialog();
+            }
         }
 
         /// <summary>
@@ -278,20 +281,23 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri
 
         private void EditTeamInfoButton_Click(object sender, EventArgs e)
         {
-            TeamJouhou formJouhou = new TeamJouhou();
-            formJouhou.ShowDialog();
+            using (TeamJouhou formJouhou = new TeamJouhou()) {
+                formJouhou.ShowDialog();
+            }
         }
 
         private void menuButton2_Click(object sender, EventArgs e)
         {
-            ExportDataForm f = new ExportDataForm();
-            f.ShowDialog();
+            using (ExportDataForm f = new ExportDataForm()) {
+                f.ShowDialog();
+            }
         }
 
         private void TeamSihyouButton_Click(object sender, EventArgs e)
         {
-            TeamSoukatu form = new TeamSoukatu();
-            form.ShowDialog();
+            using (TeamSoukatu form = new TeamSoukatu()) {
+                form.ShowDialog();
+            }
         }
 
         private void TaishoushaListGrid_Sorted(object sender, EventArgs e)
@@ -714,8 +720,9 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri
             JissekiDataSet.Master.Taishousha.RowChanged += new DataRowChangeEventHandler(Taishousha_RowChanged);
             JissekiDataSet.Master.Taishousha.RowDeleted += new DataRowChangeEventHandler(Taishousha_RowChanged);
             try {
-                ImportForm f = new ImportForm();
-                f.ShowDialog();
+                using (ImportForm f = new ImportForm()) {
+                    f.ShowDialog();
+                }
             }
             finally {
 
@@ -883,11 +890,12 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri
             if (this.rightClickedRow == null) return;
 
             string oldOid = this.rightClickedRow.TaishoushaID;
-            ChangeIDForm form = new ChangeIDForm(oldOid);
-            DialogResult ret = form.ShowDialog();
-            switch (ret) {
-                case DialogResult.OK:
-                    break;
+            using (ChangeIDForm form = new ChangeIDForm(oldOid)) {
+                DialogResult ret = form.ShowDialog();
+                switch (ret) {
+                    case DialogResult.OK:
+                        break;
+                }
             }
         }
 
@@ -1087,8 +1095,9 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri
 
         private void setteiButton_Click(object sender, EventArgs e)
         {
-            SetteiMenuForm f = new SetteiMenuForm();
-            f.ShowDialog();
+            using (SetteiMenuForm f = new SetteiMenuForm()) {
+                f.ShowDialog();
+            }
             if (Program.RebootMode) {
                 this.Close();
             }

@@ -69,8 +69,10 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri
                             DialogResult rs = MsgBox.ShowConfirm("Ver.2のデータファイルが見つかりました。\r\n取り込みます", MessageBoxIcon.Question, MessageBoxDefaultButton.Button2);
                             if (rs == DialogResult.OK)
                             {
-                                ImportForm f = new ImportForm(ImportFormMode.PreviousVersionData);
-                                f.ShowDialog();
+                                using (ImportForm f = new ImportForm(ImportFormMode.PreviousVersionData))
+                                {
+                                    f.ShowDialog();
+                                }
                             }
                         }
                     }

@@ -94,8 +94,10 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Jisseki
 
         private void exportTaishoushaCSVButton_Click(object sender, EventArgs e)
         {
-            ExportTaishoushaData dialog = new ExportTaishoushaData();
-            dialog.ShowDialog();
+            using (ExportTaishoushaData dialog = new ExportTaishoushaData())
+            {
+                dialog.ShowDialog();
+            }
         }
 
         private void closeButton_Click(object sender, EventArgs e)

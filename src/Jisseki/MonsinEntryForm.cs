@@ -1008,12 +1008,14 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Jisseki
     {
       try
       {
-        PreviewForm frm = new PreviewForm(this.printDocument1);
-        // Set before the preview is shown so its pages come out landscape.
-        this.printDocument1.DefaultPageSettings.Landscape = true;
-        this.printDocument1.DocumentName =
-          string.Format("{0}[{1}]", this.title, this.TaishoushaID);
-        frm.ShowDialog();
+        using (PreviewForm frm = new PreviewForm(this.printDocument1))
+        {
+          // Set before the preview is shown so its pages come out landscape.
+          this.printDocument1.DefaultPageSettings.Landscape = true;
+          this.printDocument1.DocumentName =
+            string.Format("{0}[{1}]", this.title, this.TaishoushaID);
+          frm.ShowDialog();
+        }
       }
       catch (Exception )
       {

@@ -776,10 +776,12 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Jisseki
         {
             try
             {
-                var prtForm = new PrintTaishoushaData();
-                prtForm.TaishoushaID = this.Key.TaishoushaID;
+                using (var prtForm = new PrintTaishoushaData())
+                {
+                    prtForm.TaishoushaID = this.Key.TaishoushaID;
 
-                prtForm.ShowDialog();
+                    prtForm.ShowDialog();
+                }
             }
             catch (Exception)
             {

@@ -64,9 +64,11 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Kiroku
         {
             try
             {
-                PreviewForm frm = new PreviewForm(this.printDocument1);
-                this.printDocument1.DocumentName = string.Format("{0}[{1}]", this.titleLabel.Text, this.TaishoushaID);
-                frm.ShowDialog();
+                using (PreviewForm frm = new PreviewForm(this.printDocument1))
+                {
+                    this.printDocument1.DocumentName = string.Format("{0}[{1}]", this.titleLabel.Text, this.TaishoushaID);
+                    frm.ShowDialog();
+                }
             }
             catch (Exception)
             {

@@ -20,12 +20,14 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Settei
 
         private void changeTeamIDButton_Click(object sender, EventArgs e)
         {
-            ChangeTeamIDForm form = new ChangeTeamIDForm();
-            if (form.ShowDialog() == DialogResult.OK)
+            using (ChangeTeamIDForm form = new ChangeTeamIDForm())
             {
-                // 新しい端末コードでログインし直す
-                Program.RebootMode = true;
-                this.Close();
+                if (form.ShowDialog() == DialogResult.OK)
+                {
+                    // 新しい端末コードでログインし直す
+                    Program.RebootMode = true;
+                    this.Close();
+                }
             }
         }
 

@@ -933,8 +933,10 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Team
 
         private void ChangeIDPasswordButton_Click(object sender, EventArgs e)
         {
-            var form = new ChangeTeamIDForm();
-            form.ShowDialog();
+            using (var form = new ChangeTeamIDForm())
+            {
+                form.ShowDialog();
+            }
         }
 
         private void teamComboBox_Validating(object sender, CancelEventArgs e)

@@ -1199,8 +1199,10 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Team
             printDialog1.PrinterSettings.DefaultPageSettings.Margins = pageSetupDialog1.PageSettings.Margins;
             printDocument1.PrinterSettings = printDialog1.PrinterSettings;
 
-            PreviewForm pageForm = new PreviewForm(printDocument1);
-            pageForm.ShowDialog();
+            using (PreviewForm pageForm = new PreviewForm(printDocument1))
+            {
+                pageForm.ShowDialog();
+            }
         }
 
 
@@ -1328,8 +1330,11 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Team
 
         private void taishoushaFilterButton_Click(object sender, EventArgs e)
         {
-            TaishoushaSiborikomiForm form = new TaishoushaSiborikomiForm(shuukeiTaishoushaFilter);
-            var result = form.ShowDialog(this);
+            DialogResult result;
+            using (TaishoushaSiborikomiForm form = new TaishoushaSiborikomiForm(shuukeiTaishoushaFilter))
+            {
+                result = form.ShowDialog(this);
+            }
 
             if (result != DialogResult.OK) return;
             FilteredTaishoushIDList = shuukeiTaishoushaFilter.GetTaishoushaIDList();

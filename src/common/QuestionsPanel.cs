@@ -192,7 +192,10 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.common
                 string taishoushaID = tf.Key.TaishoushaID;
                 int itemID = itemRow.ItemID;
                 form.SetKey(taishoushaID, itemID);
-                form.ShowDialog();
+                using (form)
+                {
+                    form.ShowDialog();
+                }
             }
         }
 

@@ -1,6 +1,8 @@
+using System;
 using System.Drawing.Printing;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using fensaRex.ShokiShuuchuuJissekiKanri.common;
 using fensaRex.ShokiShuuchuuJissekiKanri.Data;
@@ -137,6 +139,23 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Tests
                 Assert.EndsWith(",\"12\",\"" + MasterDataSet.Master.ItemMaster.FindByItemID(12).ItemName + "\",\"0\",\"80\"", lines[1]);
                 Assert.EndsWith("\"75\"", lines[3]);
                 Assert.DoesNotContain(lines, l => l.Contains("チーム"));
+            }
+        }
+
+        [Fact]
+        public void ClosedDialogLeavesNothingForTheFinalizer()
+        {
+            TwoPersons();
+            using (var main = new MainForm())
+            {
+                main.Show();
+                Form shown = null;
+                Run(() => typeof(MainForm).GetMethod("AddTaishoushaButton_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(main, new object[] { main, EventArgs.Empty }),
+                    Later(f => (shown = f).Close()));
+                Assert.True(shown.IsDisposed);
+                GC.Collect();
+                GC.WaitForPendingFinalizers();
+                Assert.True(main.Visible);
             }
         }
     }
