@@ -839,7 +839,7 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Jisseki
 
     protected virtual decimal GetTotalScore()
     {
-      ScoreAsDecimal = 0;
+      decimal total = 0;
       for (int i = 0; i < this.assjkDataGridView1.Rows.Count; i++)
       {
         DataGridViewRow row = this.assjkDataGridView1.Rows[i];
@@ -855,10 +855,10 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Jisseki
             if (cd != null)
             {
               point = vsc.Score;
-              ScoreAsDecimal += point;
+              total += point;
               // Writing the main code back raises CellValueChanged again, which reruns this total.
               // The second pass finds the main code and writes nothing, so the nesting stops after
-              // one level.
+              // one level. The sum is kept in a local, so the nested pass does not disturb it.
               if (cd != vsc.GetMainCode())
               {
                 // 主コードではない記号がセットされていたら、主コードで表記する
@@ -868,7 +868,8 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Jisseki
           }
         }
       }
-      return ScoreAsDecimal;
+      ScoreAsDecimal = total;
+      return total;
     }
     protected virtual string GetTotalScoreAsString()
     {

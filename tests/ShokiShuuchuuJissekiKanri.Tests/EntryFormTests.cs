@@ -89,21 +89,46 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Tests
             Assert.Equal(P1, JissekiDataSet.Master.Taishousha.Single().TaishoushaID);
         }
 
-        [Fact]
-        public void DascSheetGivesScoreAndWanderingFlag()
+        /// <summary>P1's person form, shown and built.</summary>
+        static TaishoushaEntryForm PersonForm()
         {
             JissekiDataSet.Master.Jisseki.AddJissekiRow(P1, 12, 0, "80");
             JissekiDataSet.GetTaishoushaRow(JissekiDataSet.Master.Jisseki, P1);
-            using (var form = new TaishoushaEntryForm(TaishoushaEntryForm.TaishoushaEntryFormMode.Edit, P1))
+            var form = new TaishoushaEntryForm(TaishoushaEntryForm.TaishoushaEntryFormMode.Edit, P1);
+            form.Show();
+            Built(form);
+            return form;
+        }
+
+        static QuestionsPanel DascBox(TaishoushaEntryForm form)
+        {
+            return All(form).OfType<JissekiGroupPanel>().Select(p => p.GetControl((int)ID.MonsinDASC, 0)).OfType<QuestionsPanel>().Single();
+        }
+
+        /// <summary>
+        /// Opens the DASC sheet with the box's シート表示; answer fills its grid, then アセスメント保存
+        /// and 閉じる. Returns the messages shown.
+        /// </summary>
+        static List<string> SaveDascSheet(QuestionsPanel box, Action<MonsinDASCEntryForm, DataGridView> answer)
+        {
+            return Run(() => Click(box, "DetailButton"), Later(f =>
             {
-                form.Show();
-                Built(form);
-                var sheet = All(form).OfType<JissekiGroupPanel>().Select(p => p.GetControl((int)ID.MonsinDASC, 0)).OfType<QuestionsPanel>().Single();
+                var dasc = (MonsinDASCEntryForm)f;
+                answer(dasc, All(dasc).OfType<DataGridView>().Single());
+                All(dasc).OfType<Button>().Single(b => b.Text == "アセスメント保存").PerformClick();
+                dasc.Close();
+            }));
+        }
+
+        [Fact]
+        public void DascSheetGivesScoreAndWanderingFlag()
+        {
+            using (var form = PersonForm())
+            {
+                var sheet = DascBox(form);
                 var results = new List<object>();
-                var messages = Run(() => Click(sheet, "DetailButton"), Later(f =>
+                var messages = SaveDascSheet(sheet, (dasc, grid) =>
                 {
-                    var dasc = (MonsinDASCEntryForm)f;
-                    var grid = All(dasc).OfType<DataGridView>().Single();
                     foreach (DataGridViewRow row in grid.Rows)
                     {
                         // question 10 answered D (4 points, shown as its main code d), the others a (1 point)
@@ -114,9 +139,7 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Tests
                     grid.Rows[4].Cells["cAnswer"].Value = "c";
                     results.Add(dasc.ScoreAsDecimal);
                     results.Add(dasc.Haikai);
-                    All(dasc).OfType<Button>().Single(b => b.Text == "アセスメント保存").PerformClick();
-                    dasc.Close();
-                }));
+                });
 
                 Assert.Equal(new object[] { 24m, "", 26m, "あり" }, results);
                 Assert.Equal(new[] { "保存しました。" }, messages);
@@ -126,6 +149,32 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Tests
                 var copied = sheet.GetValues();
                 Assert.Equal("26", copied[new JissekiItemKey(ID.MonsinDASC)]);
                 Assert.Equal("1", copied[new JissekiItemKey(ID.MonsinDASCHaikai)]);
+            }
+        }
+
+        /// <summary>Issue 9, 1: a capital or digit answer typed over a filled sheet is counted once.</summary>
+        [Fact]
+        public void DascTotalCountsCapitalAndDigitAnswersOnce()
+        {
+            using (var form = PersonForm())
+            {
+                var box = DascBox(form);
+                var totals = new List<decimal>();
+                SaveDascSheet(box, (dasc, grid) =>
+                {
+                    foreach (DataGridViewRow row in grid.Rows)
+                    {
+                        row.Cells["cAnswer"].Value = "a";
+                    }
+                    // 21 x a (1 point each), then B (2) on question 1 and 3 (3) on question 2
+                    grid.Rows[0].Cells["cAnswer"].Value = "B";
+                    totals.Add(dasc.ScoreAsDecimal);
+                    grid.Rows[1].Cells["cAnswer"].Value = "3";
+                    totals.Add(dasc.ScoreAsDecimal);
+                });
+
+                Assert.Equal(new[] { 22m, 24m }, totals);
+                Assert.Equal("24", box.GetValues()[new JissekiItemKey(ID.MonsinDASC)]);
             }
         }
 
