@@ -216,7 +216,6 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Jisseki
       // closeButton
       // 
       this.closeButton.ClickToClose = true;
-      this.closeButton.DialogResult = System.Windows.Forms.DialogResult.Cancel;
       this.closeButton.Location = new System.Drawing.Point(466, 3);
       this.closeButton.Name = "closeButton";
       this.closeButton.Size = new System.Drawing.Size(180, 24);
