@@ -77,6 +77,10 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.common {
 
         public void ClearModifiedFlag() {
             Modified = false;
+            foreach (Control c in itemValueControlList.Values) {
+                if (c is IJissekiSingleValueControl)
+                    ((IJissekiSingleValueControl)c).ClearModifiedFlag();
+            }
         }
         /// <summary>
         /// This is only a stored flag: SetValue does not set it.

@@ -178,6 +178,28 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Tests
             }
         }
 
+        /// <summary>Issue 9, 3: after a DASC sheet and the person are saved, closing asks nothing.</summary>
+        [Fact]
+        public void PersonFormClosesWithoutAskingAfterDascSheetAndSave()
+        {
+            using (var form = PersonForm())
+            {
+                var box = DascBox(form);
+                SaveDascSheet(box, (dasc, grid) => grid.Rows[0].Cells["cAnswer"].Value = "b");
+                // focus leaving the DASC box, as the clicks on 保存 and on 閉じる do
+                Action left = () => All(form).OfType<JissekiGroupPanel>().Single(p => p.Contains(box)).OnValueControlValidated(box);
+                var messages = Run(() =>
+                {
+                    left();
+                    Click(form, "SaveButton");
+                    left();
+                    form.Close();
+                }, ok: m => true);
+
+                Assert.Equal(new[] { "保存しました。" }, messages);
+            }
+        }
+
         /// <summary>P1, P2: year 2024 (P1 handed over); P3: 2025; P4: another team, 2024.</summary>
         static void AddPeople()
         {
