@@ -221,7 +221,6 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri
             this.TaishoushaListGrid.ColumnHeadersHeightSizeMode = System.Windows.Forms.DataGridViewColumnHeadersHeightSizeMode.AutoSize;
             this.TaishoushaListGrid.Columns.AddRange(new System.Windows.Forms.DataGridViewColumn[] {
             this.cTaishoushaID,
-            this.cCreated,
             this.cLastUpdated,
             this.cShuukeiTaishou,
             this.cNendo,
@@ -230,7 +229,8 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri
             this.cFukusuukai,
             this.cClosed,
             this.cRemarks,
-            this.cDetail});
+            this.cDetail,
+            this.cCreated});
             dataGridViewCellStyle4.Alignment = System.Windows.Forms.DataGridViewContentAlignment.MiddleLeft;
             dataGridViewCellStyle4.BackColor = System.Drawing.SystemColors.Window;
             dataGridViewCellStyle4.Font = new System.Drawing.Font("MS UI Gothic", 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(128)));
