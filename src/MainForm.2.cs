@@ -177,7 +177,7 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri
             this.TeamSihyouButton.Text = "チーム指標作成";
             this.TeamSihyouButton.UseVisualStyleBackColor = true;
             this.TeamSihyouButton.Click += new System.EventHandler(this.TeamSihyouButton_Click);
-            this.TeamSihyouButton.MouseClick += new System.Windows.Forms.MouseEventHandler(this.TeamSihyouButton_MouseClick);
+            this.TeamSihyouButton.MouseUp += new System.Windows.Forms.MouseEventHandler(this.TeamSihyouButton_MouseClick);
             // 
             // CloseButton
             // 

@@ -1152,6 +1152,10 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri
                 }
             }
 
+            // The person list is rebuilt from the Jisseki rows, so the copies show at once.
+            JissekiDataSet.Master.Taishousha.Clear();
+            JissekiDataSet.Master.Taishousha.Merge(JissekiDataSet.GetTaishoushaMaster(JissekiDataSet.Master.Jisseki));
+
             // Changes are accepted and saved straight away.
             JissekiDataSet.Master.AcceptChanges();
             JissekiDataSet.SaveJisseki();

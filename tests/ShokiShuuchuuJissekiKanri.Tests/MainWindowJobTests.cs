@@ -142,19 +142,25 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Tests
             }
         }
 
-        [Fact]
-        public void PersonListIncludesExcludesNotesAndDeletes()
+        /// <summary>Saves P1 and P2 and shows the main window until its list holds them.</summary>
+        static ASSJKDataGridView ShowList(MainForm main)
         {
             var j = JissekiDataSet.Master.Jisseki;
             j.AddJissekiRow(P1, 12, 0, "80");
             j.AddJissekiRow(P2, 12, 0, "70");
             JissekiDataSet.SaveJisseki();
+            main.Show();
+            var grid = Field<ASSJKDataGridView>(main, "TaishoushaListGrid");
+            WaitFor(() => grid.DataSource != null && grid.Rows.Count == 2);
+            return grid;
+        }
 
+        [Fact]
+        public void PersonListIncludesExcludesNotesAndDeletes()
+        {
             using (var main = new MainForm())
             {
-                main.Show();
-                var grid = Field<ASSJKDataGridView>(main, "TaishoushaListGrid");
-                WaitFor(() => grid.DataSource != null && grid.Rows.Count == 2);
+                var grid = ShowList(main);
                 Func<string, string> listed = id => JissekiDataSet.Master.Taishousha.FindByTaishoushaID(id).ShuukeiTaishousha;
                 int tick = Field<DataGridViewColumn>(main, "cShuukeiTaishou").Index;
                 int memo = Field<DataGridViewColumn>(main, "cRemarks").Index;
@@ -198,6 +204,32 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Tests
                 // 18: 終了 closes the main window.
                 Click(main, "CloseButton");
                 Assert.True(main.IsDisposed || !main.Visible);
+            }
+        }
+
+        /// <summary>Issue 9, 5: in ham-ken mode a right click on チーム指標作成 copies every person five times.</summary>
+        [Fact]
+        public void HamKenRightClickOnTeamIndicatorsCopiesThePeople()
+        {
+            // set at start when the default data folder holds a ham-ken folder
+            Program.hamkenMode = true;
+            try
+            {
+                using (var main = new MainForm())
+                {
+                    var grid = ShowList(main);
+                    var button = Field<Button>(main, "TeamSihyouButton");
+
+                    Assert.Equal(new[] { "対象者情報を複製します。" },
+                        Run(() => Call(button, typeof(Control), "OnMouseUp", new MouseEventArgs(MouseButtons.Right, 1, 5, 5, 0)), ok: m => true));
+                    Assert.Equal(12, grid.Rows.Count);
+                    Assert.StartsWith("対象者一覧  (12件", Field<GroupBox>(main, "groupBox1").Text);
+                    Assert.Equal(12, Saved().Jisseki.Select(r => r.TaishoushaID).Distinct().Count());
+                }
+            }
+            finally
+            {
+                Program.hamkenMode = false;
             }
         }
 
