@@ -775,11 +775,15 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Team
                 DataRowView rowview = grid.Rows[e.RowIndex].DataBoundItem as DataRowView;
                 string colName = grid.Columns[e.ColumnIndex].DataPropertyName;
                 // When a cell cannot be converted, it is reset to empty and the edit is ended, so
-                // the grid does not stay stuck in an invalid edit.
+                // the grid does not stay stuck in an invalid edit. The typed text is dropped first,
+                // as Mono's EndEdit commits it again and raises this event again, and the grid takes
+                // the focus back from the dropped editor.
                 if (rowview != null && rowview.Row != null && rowview.Row.Table != null && rowview.Row.Table.Columns.Contains(colName))
                 {
                     rowview[colName] = DBNull.Value;
                 }
+                grid.CancelEdit();
+                grid.Focus();
                 grid.NotifyCurrentCellDirty(false);
                 grid.EndEdit();
             }

@@ -112,6 +112,36 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Tests
         }
 
         [Fact]
+        public void ANonNumberInAGridCellLeavesItEmpty()
+        {
+            var left = new List<object>();
+            using (var form = new TeamJouhou())
+            {
+                var messages = Run(() => form.ShowDialog(), Later(f =>
+                {
+                    // "abc" typed into April's 活動日数 and into 看護師's 単価, each then committed
+                    foreach (var grid in new[] { Field<DataGridView>(form, "geppouGrid"), Field<DataGridView>(form, "hiyouGrid") })
+                    {
+                        grid.CurrentCell = grid.Rows[2].Cells[1];
+                        grid.BeginEdit(true);
+                        grid.EditingControl.Text = "abc";
+                        grid.EndEdit();
+                        left.Add(grid.Focused);
+                        left.Add(grid.IsCurrentCellInEditMode);
+                        left.Add(grid.CurrentCell.FormattedValue);
+                    }
+                    Field<DataGridView>(form, "geppouGrid").Rows[3].Cells[1].Value = "40";
+                    Click(form, "saveButton");
+                    form.Close();
+                }));
+                Assert.Equal(new[] { "保存しました。" }, messages);
+            }
+            Assert.Equal(new object[] { true, false, "", true, false, "" }, left);
+            var saved = Load(Terminal, Path.Combine(dir, "data", Dir.DataFileName)).Jisseki;
+            Assert.Equal("40", JissekiDataSet.GetJissekiValue(saved, Terminal + "-チーム", MasterDataSet.GetItemID("チーム月次", "訪問件数"), 202404));
+        }
+
+        [Fact]
         public void TeamIndicatorsArePrintedAndSaved()
         {
             AddPeople(P1, P2);
