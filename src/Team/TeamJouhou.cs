@@ -113,7 +113,6 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Team
         private void InitGeppouGrid()
         {
             this.cItem.DataPropertyName = "itemname";
-            this.cItem.AutoSizeMode = DataGridViewAutoSizeColumnMode.AllCells;
 
             MeisaiColumns = new List<DataColumn>();
             RuikeiColumn = null;
@@ -166,6 +165,7 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Team
             }
             geppouGrid.AutoGenerateColumns = false;
             geppouGrid.DataSource = dt;
+            this.cItem.AutoSizeMode = DataGridViewAutoSizeColumnMode.AllCells;
 
             foreach (DataGridViewRow row in geppouGrid.Rows)
             {
