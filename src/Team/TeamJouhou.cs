@@ -572,6 +572,7 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Team
                 // together with the edits.
                 JissekiDataSet.SaveJisseki();
                 this.DataModified = false;
+                jissekiPanel1.ClearModifiedFlags();
                 MsgBox.ShowInfo("保存しました。");
                 progressBar1.Visible = false;
             }
