@@ -1121,7 +1121,6 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Team
             assjkDataGridView1.DataSource = mainTable;
 
             assjkDataGridView1.AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.None;
-            assjkDataGridView1.AutoSize = true;
 
             foreach (DataGridViewColumn column in assjkDataGridView1.Columns)
             {
