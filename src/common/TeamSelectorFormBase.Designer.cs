@@ -108,7 +108,6 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.common {
             // 
             // TeamSelectorFormBase
             // 
-            this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 12F);
             this.CancelButton = this.cancelButton;
             this.ClientSize = new System.Drawing.Size(702, 328);
             this.Controls.Add(this.applyButton);
