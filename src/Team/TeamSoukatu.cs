@@ -1121,6 +1121,8 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Team
             assjkDataGridView1.DataSource = mainTable;
 
             assjkDataGridView1.AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.None;
+            // Under Mono an AutoSize grid is laid out again at every paint and the program never idles.
+            assjkDataGridView1.AutoSize = Type.GetType("Mono.Runtime") == null;
 
             foreach (DataGridViewColumn column in assjkDataGridView1.Columns)
             {
