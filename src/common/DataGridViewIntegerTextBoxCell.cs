@@ -1,4 +1,5 @@
 using System;
+using System.ComponentModel;
 using System.Windows.Forms;
 
 namespace fensaRex.ShokiShuuchuuJissekiKanri.common
@@ -43,6 +44,18 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.common
                 {
                 }
             }
+        }
+        /// <summary>
+        /// The editor's null text ("") is stored as the style's DataSourceNullValue (DBNull), so a
+        /// cleared cell commits as empty; Mono's base parse hands it to the value type's converter.
+        /// </summary>
+        public override object ParseFormattedValue(object formattedValue, DataGridViewCellStyle cellStyle, TypeConverter formattedValueTypeConverter, TypeConverter valueTypeConverter)
+        {
+            if (cellStyle != null && Equals(formattedValue, cellStyle.NullValue))
+            {
+                return cellStyle.DataSourceNullValue;
+            }
+            return base.ParseFormattedValue(formattedValue, cellStyle, formattedValueTypeConverter, valueTypeConverter);
         }
         /// <summary>
         /// The grid creates and hosts this control type whenever a cell of this kind enters edit

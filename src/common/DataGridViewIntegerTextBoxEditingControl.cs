@@ -40,7 +40,7 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.common
         {
             // Any text decimal can parse is stored rounded to a whole number, for example "12.5"
             // gives "12" and "13.5" gives "14" (banker's rounding). Blank or unparsable text gives
-            // DBNull.
+            // "", the cell's null text, which the grid stores as DBNull.
             decimal d = 0;
             if (decimal.TryParse(this.Text, out d))
             {
@@ -48,7 +48,7 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.common
             }
             else
             {
-                return DBNull.Value;
+                return "";
             }
         }
         /// <summary>

@@ -72,8 +72,7 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.common
         public int Seireki
         {
             get { return seireki; }
-            // Values of zero or less are ignored. Note that this setter only updates the text. The
-            // seireki field changes only through the Text setter, which base.Text does not call.
+            // Values of zero or less are ignored. The year is kept with the text shown for it.
             set
             {
                 if (value <= 0) { return; }
@@ -81,6 +80,7 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.common
                 {
                     string nendoText = GetNendoText(value);
                     base.Text = nendoText;
+                    seireki = value;
                 }
                 catch (Exception)
                 {

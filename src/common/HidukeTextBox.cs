@@ -25,7 +25,7 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.common
         /// An era prefix followed by 4 to 7 digits. The last four digits are the month and day, and
         /// any digits before them are the era year.
         /// </summary>
-        private static Regex reW = new Regex(@"^([~0-9]+)([0-9]{4,7})$");
+        private static Regex reW = new Regex(@"^([^0-9]+)([0-9]{4,7})$");
         #endregion patterns
 
         private System.ComponentModel.IContainer components = null;
@@ -170,7 +170,7 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.common
         /// </summary>
         private void HidukeTextBox_KeyDown(object sender, KeyEventArgs e)
         {
-            if ((e.KeyData & Keys.F3) == Keys.F3 && e.Control && !e.Shift && !e.Alt)
+            if (e.KeyCode == Keys.F3 && e.Control && !e.Shift && !e.Alt)
             {
                 using (System.Windows.Forms.MonthCalendar cal = new System.Windows.Forms.MonthCalendar())
                 {

@@ -182,6 +182,9 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.common
                     itemSource = null;
                     if (value != null)
                         throw new Exception("DataViewを設定してください。");
+                    ClearItems();
+                    itemDictionary = new Dictionary<int, Control>();
+                    return;
                 }
 
                 int maxColumns = 1;

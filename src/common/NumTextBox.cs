@@ -5,7 +5,7 @@ using System.ComponentModel;
 namespace fensaRex.ShokiShuuchuuJissekiKanri.common
 {
     /// <summary>
-    /// Keeps DecimalValue, a decimal or DBNull, in step with the text. The box shows
+    /// Keeps DecimalValue, a decimal or DBNull, in step with the typed text. The box shows
     /// FormatStringWithFocus on Enter and FormatStringWithoutFocus on Validating.
     /// </summary>
     public class NumTextBox : TextBoxEx 
@@ -168,8 +168,11 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.common
             // Reformatting is not a user edit, so Modified is saved and put back around the write.
             var m = Modified;
             // Writing base.Text raises TextChanged, which parses the formatted string back into
-            // DecimalValue.
+            // DecimalValue, so the value is put back too: a rounded or symbol-bearing display
+            // keeps the value entered.
+            var v = DecimalValue;
             base.Text = GetFormattedString(DecimalValue, false);
+            DecimalValue = v;
             Modified = m;
         }
 
@@ -180,7 +183,9 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.common
 
         private void NumTextBox_Enter(object sender, EventArgs e)
         {
+            var v = DecimalValue;
             base.Text = GetFormattedString(DecimalValue, true);
+            DecimalValue = v;
         }
 
         /// <summary>

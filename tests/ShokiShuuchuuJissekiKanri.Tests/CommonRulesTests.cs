@@ -1,5 +1,7 @@
+using System.ComponentModel;
 using System.Data;
 using System.IO;
+using System.Reflection;
 using System.Windows.Forms;
 using fensaRex.ShokiShuuchuuJissekiKanri.common;
 using Xunit;
@@ -89,6 +91,64 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Tests
             Assert.Equal(201702, Nendo.GetSubNoForMonth(2016, 2));
             Assert.Equal(201605, Nendo.GetSubNoForMonth(2016, 5));
             Assert.Equal(1, Wareki.GetWarekiNen(new System.DateTime(2019, 5, 1)));
+        }
+
+        [Fact]
+        public void DateBoxReadsAnEraNameFollowedByDigits()
+        {
+            using (var box = new HidukeTextBox { Text = "令和60501" })
+            {
+                Assert.Equal(new System.DateTime(2024, 5, 1), box.Value);
+            }
+        }
+
+        [Fact]
+        public void NumberBoxKeepsTheEnteredValueWhenItsTextIsRounded()
+        {
+            using (var box = new NumTextBox { FormatStringWithoutFocus = "#,0" })
+            {
+                box.Text = "12.5";
+                // leaving the field
+                typeof(Control).GetMethod("OnValidating", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(box, new object[] { new CancelEventArgs() });
+                Assert.Equal("13", box.Text);
+                Assert.Equal(12.5m, box.Value);
+            }
+        }
+
+        [Fact]
+        public void ItemPanelIsClearedByANullSource()
+        {
+            using (var panel = new JissekiGroupPanel())
+            {
+                panel.SetItemSource(Data.MasterDataSet.Master.ItemMaster, "1");
+                panel.SetItemSource(null, "1");
+                Assert.Empty(panel.Controls);
+            }
+        }
+
+        /// <summary>The team information's 単価 column: a cleared cell commits as empty.</summary>
+        [Fact]
+        public void IntegerGridCellCanBeCleared()
+        {
+            var table = new DataTable();
+            table.Columns.Add("tanka", typeof(decimal));
+            table.Rows.Add(4000m);
+            using (var form = new Form())
+            {
+                var grid = new DataGridView { AutoGenerateColumns = false };
+                grid.Columns.Add(new DataGridViewIntegerTextBoxColumn { DataPropertyName = "tanka" });
+                int errors = 0;
+                grid.DataError += (s, e) => errors++;
+                form.Controls.Add(grid);
+                grid.DataSource = table;
+                form.Show();
+                grid.CurrentCell = grid.Rows[0].Cells[0];
+                grid.BeginEdit(true);
+                grid.EditingControl.Text = "";
+                grid.EndEdit();
+                Assert.Equal(0, errors);
+                Assert.Equal(System.DBNull.Value, table.Rows[0][0]);
+            }
         }
 
         [Fact]
