@@ -94,6 +94,8 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.common
             // DropDownList stops typing in the combo, so any free text can only come from the text
             // box.
             this.comboBoxEx1.DropDownStyle = ComboBoxStyle.DropDownList;
+            // With no data source yet, the text box takes the free text.
+            SetTextBoxEnabled();
         }
 
         public string DisplayMember

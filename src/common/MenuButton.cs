@@ -27,19 +27,23 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.common {
         public MenuButton() {
             InitializeComponent();
             Size = new Size(200, 48);
-            // Each button creates its own Font instance.
-            Font = new Font("Meiryo", 14);
+            // Each button creates its own Font instance, released with the button.
+            Font = ownFont = new Font("Meiryo", 14);
         }
         #endregion
         #region Dispose周り
 
         // コンテナ管理コンポーネント。 
         private System.ComponentModel.IContainer components = null;
+        private Font ownFont;
         protected override void Dispose(bool disposing) {
             if (disposing && (components != null)) {
                 components.Dispose();
             }
             base.Dispose(disposing);
+            if (disposing) {
+                ownFont.Dispose();
+            }
         }
 
         private void InitializeComponent() {

@@ -166,7 +166,7 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.common {
                         box.SelectAll();
                         this.ActiveControl = box;
                         Select();
-                        PrefBox.Select();
+                        box.Select();
                         break;
                     }
                 }

@@ -119,5 +119,17 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Tests
                 File.Delete(file);
             }
         }
+
+        [Fact]
+        public void FreeComboTakesTextWithoutList()
+        {
+            using (var form = new Form())
+            {
+                var panel = new EditableComboBoxPanel();
+                form.Controls.Add(panel);
+                form.Show();
+                Assert.True(FormDriver.Field<TextBoxEx>(panel, "textBoxEx1").Enabled);
+            }
+        }
     }
 }
