@@ -247,7 +247,7 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri
                     break;
             }
             // Buttons stay disabled until backgroundWorker1 finishes loading, when
-            // RunWorkerCompleted re-enables them.
+            // RunWorkerCompleted re-enables them if the load did not fail.
             this.EnableButtons(false);      // データ読み込み終わるまではボタン無効
         }
 
@@ -336,7 +336,9 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri
 
         private void TaishoushaListGrid_KeyDown(object sender, KeyEventArgs e)
         {
-            if (e.KeyCode == Keys.Delete && this.TaishoushaListGrid.CurrentCell != null && this.TaishoushaListGrid.CurrentCell.RowIndex >= 0) {
+            // Deleting is Terminal-only, as the right-click menu offers it.
+            if (e.KeyCode == Keys.Delete && this.TaishoushaListGrid.CurrentCell != null && this.TaishoushaListGrid.CurrentCell.RowIndex >= 0
+                && TeamID.GetIDType(SettingDataSet.AreaID) == TeamIDType.Terminal) {
                 int rowIndex = TaishoushaListGrid.CurrentRow.Index;
                 // Delete acts on the rows computed here, the same as a right click, so the key and
                 // the menu share DeleteTaishousha.
@@ -804,6 +806,13 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri
         private void backgroundWorker1_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
             this.statusStrip1.Visible = false;
+            // A failed load binds nothing and leaves the buttons disabled, but 終了.
+            if (e.Error != null) {
+                this.Cursor = Cursors.Default;
+                this.CloseButton.Enabled = true;
+                MsgBox.ShowError("データの読み込み中にエラーが発生しました。\r\n" + e.Error.Message);
+                return;
+            }
             // Sorted by TaishoushaID and showing only current rows, so deleted rows never appear.
             this.taishoushaView = new DataView(JissekiDataSet.Master.Taishousha
                                                 , ""

@@ -504,9 +504,9 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Jisseki
         // property name built for each answer in the question loop must use the same format, or
         // answer texts find no column.
         string columnName = string.Format("cAnswer{0}Pts", v).Replace(".", "_");
-        // The click code of a column is the first character of the score's text, e.g. 3 gives "3",
-        // 1.5 gives "1" and 10 gives "1".
-        var charArray = new string[] { string.Format("{0}", v).Substring(0,1)};
+        // The click code of a column is the score's text, e.g. 3 gives "3", 1.5 gives "1.5" and 10
+        // gives "10", so no two columns share a code.
+        var charArray = new string[] { string.Format("{0}", v)};
         string datapropName = string.Format("Answer{0}Pts", v).Replace(".", "_");
         monsinAnswerTable.Columns.Add(datapropName, typeof(string));
         DataGridViewTextBoxColumn ansCol = AddSelectionColumn(columnName, v, charArray).Column;
@@ -994,11 +994,12 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Jisseki
           System.Windows.Forms.MessageBoxButtons.OK,
           System.Windows.Forms.MessageBoxIcon.Information);
         // Reached only when saving succeeded. Any exception in the delete, add or save steps is
-        // caught below without a message, and DataModified keeps its value.
+        // shown below, and DataModified keeps its value.
         this.DataModified = false;
       }
-      catch (System.Exception)
+      catch (System.Exception ex)
       {
+        MsgBox.ShowError("保存中にエラーが発生しました。\r\n" + ex.Message);
       }
     }
     #endregion
@@ -1090,7 +1091,11 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Jisseki
           bounds.Left, bounds.Top, bounds.Width, bounds.Height/21 * this.assjkDataGridView1.Rows.Count);
         // The grid band is bounds.Height divided by 21 in integer arithmetic, then multiplied by
         // the row count. Example: 840 / 21 = 40 per row, so 15 rows give a band 600 high.
-        this.assjkDataGridView1.Print(e, gridBounds, new System.Drawing.Font(fontName,gridFontSize));
+        using (System.Drawing.Font gridFont = new System.Drawing.Font(fontName, gridFontSize))
+        {
+          this.assjkDataGridView1.Print(e, gridBounds, gridFont);
+        }
+        font.Dispose();
 
 
     }

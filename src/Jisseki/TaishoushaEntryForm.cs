@@ -466,15 +466,18 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Jisseki
                                     if (string.IsNullOrEmpty(id))
                                         continue;
                                     // The target IDs are looked up in the same panel at sub-number
-                                    // 0; if an ID is not found there, GetControl's result is used
-                                    // as it stands.
-                                    panel.GetControl(Convert.ToInt32(id), 0).Enabled = true;
+                                    // 0; an ID not found there is skipped.
+                                    var c = panel.GetControl(Convert.ToInt32(id), 0);
+                                    if (c != null)
+                                        c.Enabled = true;
                                 }
                                 foreach (var id in disableIDs.Split('+'))
                                 {
                                     if (string.IsNullOrEmpty(id))
                                         continue;
                                     var c = panel.GetControl(Convert.ToInt32(id), 0);
+                                    if (c == null)
+                                        continue;
                                     c.Enabled = false;
                                     // Clearing the selection of a disabled combo keeps a hidden
                                     // choice from being saved with the record.
@@ -619,7 +622,7 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Jisseki
             // controls exist when the panels are filled.
             for (int i = tabControl1.TabPages.Count - 1; i >= 0; i--)
             {
-                tabControl1.TabPages[i].Select();
+                tabControl1.SelectedIndex = i;
             }
             LoadingData = true;
             this.Cursor = Cursors.WaitCursor;

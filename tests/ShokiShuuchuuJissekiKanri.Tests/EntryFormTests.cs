@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using fensaRex.ShokiShuuchuuJissekiKanri.common;
 using fensaRex.ShokiShuuchuuJissekiKanri.Data;
@@ -109,7 +110,7 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Tests
         /// Opens the DASC sheet with the box's シート表示; answer fills its grid, then アセスメント保存
         /// and 閉じる. Returns the messages shown.
         /// </summary>
-        static List<string> SaveDascSheet(QuestionsPanel box, Action<MonsinDASCEntryForm, DataGridView> answer)
+        static List<string> SaveDascSheet(QuestionsPanel box, Action<MonsinDASCEntryForm, DataGridView> answer, Func<string, bool> ok = null)
         {
             return Run(() => Click(box, "DetailButton"), Later(f =>
             {
@@ -117,7 +118,7 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Tests
                 answer(dasc, All(dasc).OfType<DataGridView>().Single());
                 All(dasc).OfType<Button>().Single(b => b.Text == "アセスメント保存").PerformClick();
                 dasc.Close();
-            }));
+            }), ok);
         }
 
         [Fact]
@@ -175,6 +176,69 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Tests
 
                 Assert.Equal(new[] { 22m, 24m }, totals);
                 Assert.Equal("24", box.GetValues()[new JissekiItemKey(ID.MonsinDASC)]);
+            }
+        }
+
+        /// <summary>Issue 16, 22: a sheet whose answers cannot be written says so.</summary>
+        [Fact]
+        public void DascSheetSaysWhenItCannotSave()
+        {
+            using (var form = PersonForm())
+            {
+                // a folder where the data file goes
+                Directory.CreateDirectory(Path.Combine(dir, "data", Dir.DataFileName));
+                var messages = SaveDascSheet(DascBox(form), (dasc, grid) => grid.Rows[0].Cells["cAnswer"].Value = "b", m => true);
+
+                Assert.StartsWith("保存中にエラーが発生しました。", messages[0]);
+                Assert.Equal("変更を保存せずに閉じますか？", messages[1]);
+            }
+        }
+
+        /// <summary>Issue 16, 26: on a sheet scoring 1 and 10, a click on the 10-point answer records and totals 10.</summary>
+        [Fact]
+        public void SheetTellsTenPointsFromOne()
+        {
+            var m = MasterDataSet.Master;
+            var rows = new[] { m.QuestionsMaster.Rows.Add("T10", 1, "設問1", 99), m.QuestionsAnswerMaster.Rows.Add(99, 1m, "少し"), m.QuestionsAnswerMaster.Rows.Add(99, 10m, "とても") };
+            try
+            {
+                using (var sheet = MonsinEntryForm.GetMonsinEntryForm("T10"))
+                {
+                    sheet.Show();
+                    var grid = All(sheet).OfType<DataGridView>().Single();
+                    typeof(DataGridView).GetMethod("OnCellClick", BindingFlags.NonPublic | BindingFlags.Instance)
+                        .Invoke(grid, new object[] { new DataGridViewCellEventArgs(grid.Columns["cAnswer10Pts"].Index, 0) });
+
+                    Assert.Equal("10", grid.Rows[0].Cells["cAnswer"].Value);
+                    Assert.Equal(10m, sheet.ScoreAsDecimal);
+                }
+            }
+            finally
+            {
+                foreach (var r in rows)
+                {
+                    r.Table.Rows.Remove(r);
+                }
+            }
+        }
+
+        /// <summary>Issue 16, 4: a selection rule that also names an item of another group opens the form and still applies.</summary>
+        [Fact]
+        public void SelectionRuleNamingAnotherGroupsItemOpensTheForm()
+        {
+            var item49 = MasterDataSet.Master.ItemMaster.FindByItemID(49);
+            object rule = item49["SelectionEvent"];
+            item49["SelectionEvent"] = "<あり>E=50+51+12D=<!>E=D=50+51+12";
+            try
+            {
+                using (var form = PersonForm())
+                {
+                    Assert.False(All(form).OfType<JissekiGroupPanel>().Select(p => p.GetControl(50, 0)).Single(c => c != null).Enabled);
+                }
+            }
+            finally
+            {
+                item49["SelectionEvent"] = rule;
             }
         }
 

@@ -188,6 +188,13 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Tests
                 grid.EndEdit();
                 Assert.Equal("memo", JissekiDataSet.GetJissekiValue(Saved().Jisseki, P2, ID.Memo, 0));
 
+                // Issue 16, 2: on a team code, not a terminal's, the Delete key deletes nothing, as
+                // the right-click menu offers no delete.
+                SettingDataSet.AreaID = "1310101";
+                Assert.Empty(Run(() => Call(main, typeof(MainForm), "TaishoushaListGrid_KeyDown", grid, new KeyEventArgs(Keys.Delete)), ok: m => true));
+                SettingDataSet.AreaID = Area;
+                Assert.Equal(2, grid.Rows.Count);
+
                 // 9: the Delete key removes P2 after two confirmations.
                 var messages = Run(() => Call(main, typeof(MainForm), "TaishoushaListGrid_KeyDown", grid, new KeyEventArgs(Keys.Delete)), ok: m => true);
                 Assert.Equal(3, messages.Count);
@@ -204,6 +211,42 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Tests
                 // 18: 終了 closes the main window.
                 Click(main, "CloseButton");
                 Assert.True(main.IsDisposed || !main.Visible);
+            }
+        }
+
+        /// <summary>
+        /// Issue 16, 24: a master file that cannot be read stops the loading with a message; the
+        /// list stays empty and only 終了 can be pressed.
+        /// </summary>
+        [Fact]
+        public void LoadErrorIsShownAndTheButtonsStayOff()
+        {
+            string csv = Path.Combine(MasterDataSet.MasterDirectory, "ItemMaster.csv");
+            var masters = MasterDataSet.Master;
+            File.Move(csv, csv + ".off");
+            MasterDataSet.Master = null;
+            try
+            {
+                using (var main = new MainForm())
+                {
+                    var grid = Field<ASSJKDataGridView>(main, "TaishoushaListGrid");
+                    Func<string, bool> enabled = name => Field<Button>(main, name).Enabled;
+                    var messages = Run(() =>
+                    {
+                        main.Show();
+                        WaitFor(() => grid.DataSource != null || enabled("CloseButton") && !enabled("AddTaishoushaButton"));
+                    });
+
+                    Assert.StartsWith("データの読み込み中にエラーが発生しました。", Assert.Single(messages));
+                    Assert.Null(grid.DataSource);
+                    Assert.False(enabled("AddTaishoushaButton"));
+                    Assert.True(enabled("CloseButton"));
+                }
+            }
+            finally
+            {
+                File.Move(csv + ".off", csv);
+                MasterDataSet.Master = masters;
             }
         }
 
