@@ -913,8 +913,9 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Team
                     // compared against the old team the next time.
                     currentSelectedIndex = teamComboBox.SelectedIndex;
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
+                    MsgBox.ShowError("読込中にエラーが発生しました。\r\n" + ex.Message);
                 }
             }
             finally

@@ -400,10 +400,11 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Team
                             list.Add(jouken);
                         }
                     }
-                    var filter = string.Join(" AND ", list);
-                    // The combined filter is applied to single rows, so an AND over two different
-                    // item IDs matches no row and returns an empty list.
-                    taishoushaList = GetTaishoushaList(taishoushaIDList, filter);
+                    // Each entry narrows the list in turn, as one row holds one item ID.
+                    foreach (var jouken in list)
+                    {
+                        taishoushaList = GetTaishoushaList(taishoushaList, jouken);
+                    }
                 }
 
             }
@@ -474,11 +475,8 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Team
                                     try
                                     {
                                         decimal d = Convert.ToDecimal(denominator);
-                                        // The zero check uses the converted value but the division
-                                        // casts the raw cell object; a non-decimal cell throws
-                                        // there and the percent stays empty.
                                         if (d != 0)
-                                            value = dSum / (decimal)denominator;
+                                            value = dSum / d;
                                     }
                                     catch (Exception)
                                     {
@@ -1252,6 +1250,7 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Team
 
                 var f = new Font(assjkDataGridView1.DefaultCellStyle.Font.FontFamily, 8);
                 assjkDataGridView1.Print(e, area, f);
+                f.Dispose();
             }
             {
                 e.Graphics.DrawString(title, titleFont, Brushes.Black, margin.Left + (margin.Width - TitleSize.Width) / 2, margin.Top);
@@ -1259,7 +1258,9 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Team
                 var printFont = new System.Drawing.Font(titleFont.FontFamily, 10);
                 SizeF printDateSize = e.Graphics.MeasureString(printDateString, printFont);
                 e.Graphics.DrawString(printDateString, printFont, Brushes.Black, margin.Right - printDateSize.Width, margin.Top + printDateSize.Height);
+                printFont.Dispose();
             }
+            titleFont.Dispose();
 
         }
 

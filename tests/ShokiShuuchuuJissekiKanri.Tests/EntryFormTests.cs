@@ -248,6 +248,39 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Tests
             }
         }
 
+        /// <summary>Issue 18, 6: a population filter of two items keeps the people holding both.</summary>
+        [Fact]
+        public void TeamIndicatorsDaysAverageOverAFilterOfTwoItems()
+        {
+            AddPeople();
+            var j = JissekiDataSet.Master.Jisseki;
+            // P1 and P2 handed over; P1 man, 10 days; P2 woman, 20 days
+            JissekiDataSet.SetJissekiValue(j, P2, 49, 0, "あり");
+            foreach (var p in new[] { new[] { P1, "男", "2024/04/11" }, new[] { P2, "女", "2024/04/21" } })
+            {
+                JissekiDataSet.SetJissekiValue(j, p[0], 11, 0, p[1]);
+                JissekiDataSet.SetJissekiValue(j, p[0], 13, 0, "2024/04/01");
+                JissekiDataSet.SetJissekiValue(j, p[0], 20, 0, p[2]);
+            }
+            var row = MasterDataSet.Master.TeamReportMaster.Single(r => r.ItemID == 18);
+            object shipped = row["PopulationFilter"];
+            row["PopulationFilter"] = "#49=あり#11=女";
+            try
+            {
+                using (var form = new TeamSoukatu())
+                {
+                    form.Show();
+                    Assert.Empty(Run(() => Click(form, "shuukeiButton")));
+                    Assert.Equal("20", After(ReportRow(form, "把握からアセスメントまで"), "日数合計÷対象者数"));
+                }
+            }
+            finally
+            {
+                row["PopulationFilter"] = shipped;
+                row.AcceptChanges();
+            }
+        }
+
         static IEnumerable<ListViewItem> Items(Form f, string list)
         {
             return Field<ListView>(Field<CheckedListViewEx>(f, list), "listView1").Items.Cast<ListViewItem>();
