@@ -66,10 +66,21 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.common
         //和暦の「年」のみ取得
         public static int GetWarekiNen(DateTime hiduke)
         {
-            // With the Japanese calendar, "yyy" gives the year within the era, so in the first
-            // full year of an era the result is 1. A date before the first era throws.
-            int wareki = Convert.ToInt32(hiduke.ToString("yyy", warekiCultureInfo));
-            return wareki;
+            try
+            {
+                // With the Japanese calendar, "yyy" gives the year within the era, so in the first
+                // full year of an era the result is 1.
+                int wareki = Convert.ToInt32(hiduke.ToString("yyy", warekiCultureInfo));
+                return wareki;
+            }
+            catch (Exception)
+            {
+                // If the year cannot be formatted or converted, the current era year is returned
+                // in its place.
+                return Convert.ToInt32(DateTime.Today.ToString("yyy", warekiCultureInfo));
+            }
+
+
         }
 
         //日付として解釈できるかどうか
