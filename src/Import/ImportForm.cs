@@ -162,6 +162,11 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Import
       FileSelectVer1();
 
       var path = fileNameTextBox.Text;
+      // With the box left empty (dialog cancelled) there is no name to take a team ID from.
+      if (string.IsNullOrEmpty(path))
+      {
+        return;
+      }
       var fileName = Path.GetFileName(path);
       var directoryName = Path.GetDirectoryName(path);
       var folderName = Path.GetFileName(directoryName);
@@ -652,6 +657,9 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Import
       catch (Exception ex)
       {
         MsgBox.ShowError(ex.Message);
+        // Tables already emptied or half filled are replaced by the data saved before the import.
+        JissekiDataSet.Master.Clear();
+        JissekiDataSet.InitMaster();
       }
       finally
       {
@@ -707,8 +715,8 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Import
       var correctIDList = groupedIDList.Where(x => !(x.Key == null));
       multiTeamCheck = correctIDList != null && correctIDList.Count() > 1;
       // This is evaluated only when at most one valid team group exists, and it is true when that
-      // group holds more than one terminal.
-      multiTerminalCheck = correctIDList != null && !multiTeamCheck && correctIDList.First().Count() > 1;
+      // group holds more than one terminal. With no valid group it is false.
+      multiTerminalCheck = correctIDList != null && !multiTeamCheck && correctIDList.Any(x => x.Count() > 1);
       // Any null-key group makes the group counts differ. That marks data with IDs that cannot be
       // parsed.
       dataWithWrongIDExist = groupedIDList != null && correctIDList != null && groupedIDList.Count() != correctIDList.Count();
@@ -921,9 +929,11 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Import
           }
         }
       }
-      catch (Exception ex)
+      catch (Exception)
       {
-        MsgBox.ShowError(ex.Message);
+        // The caller shows the error and puts back the saved data, so a table left emptied or
+        // half filled is neither accepted nor saved.
+        throw;
       }
     }
 
@@ -979,8 +989,8 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Import
 
     private string GetNewTaishoushaIDCandidate(TaishoushaIDConverterWithChecker conv, string oldTID)
     {
-      // Each old ID is converted once and cached. Later rows of the same participant reuse the
-      // cached result and are not checked again.
+      // Each old ID is converted once and cached, a refused one as null. Later rows of the same
+      // participant reuse the cached result and are not checked or logged again.
       if (taishoushaIDConvertTable.ContainsKey(oldTID))
       {
         return taishoushaIDConvertTable[oldTID];
@@ -994,6 +1004,7 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Import
           if (newTID == null)
           {
             AddLog(oldTID, newTID, "変換失敗(" + conv.ConvertErrorText + ")", DBNull.Value, "対象者ID", oldTID, "");
+            taishoushaIDConvertTable.Add(oldTID, null);
             return null;
           }
           else
@@ -1002,7 +1013,9 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Import
             // one is refused, and null makes the caller skip its rows.
             if (taishoushaIDConvertTable.ContainsValue(newTID))
             {
-              AddLog(oldTID, newTID, "対象者ID変換失敗(重複)", DBNull.Value, "対象者ID", oldTID, "");
+              AddLog(oldTID, newTID, "変換後ID重複(破棄)", DBNull.Value, "対象者ID", oldTID, "");
+              taishoushaIDConvertTable.Add(oldTID, null);
+              skippedTaishoushaIDList.Add(oldTID);
               return null;
             }
 
@@ -1787,7 +1800,7 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Import
 
       var correctIDList = groupedIDList.Where(x => !(x.Key == null));
       multiTeamCheck = correctIDList != null && correctIDList.Count() > 1;
-      multiTerminalCheck = correctIDList != null && !multiTeamCheck && correctIDList.First().Count() > 1;
+      multiTerminalCheck = correctIDList != null && !multiTeamCheck && correctIDList.Any(x => x.Count() > 1);
       dataWithWrongIDExist = groupedIDList != null && correctIDList != null && groupedIDList.Count() != correctIDList.Count();
       return groupedIDList;
     }
@@ -1990,26 +2003,27 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Import
       switch (dlgResult)
       {
         case DialogResult.OK:
-          SetGridColumnsVisiblity(2);
-
-          // The merge log uses three columns (team ID, file name, remarks). AddLogVer2 fills rows
-          // by position, so it needs this table and not the conversion log.
-          convertLogTable = new DataTable();
-
-          convertLogTable.Columns.AddRange(new[]
-                                        {
-                                          new DataColumn("teamid", typeof (string)),
-                                          new DataColumn("filename", typeof (string)),
-                                          new DataColumn("remarks", typeof (string)),
-                                        });
-
-          convertLogView = new DataView(convertLogTable);
-          TaishoushaIDGrid.AutoGenerateColumns = false;
-          TaishoushaIDGrid.DataSource = null;
-
-          // If a merge is already running, confirming cancels it and does not queue this list.
+          // If a merge is already running, this list is not queued and that merge's log stays as it
+          // is, since the merge still writes to it.
           if (!bulkImportWorker.IsBusy)
           {
+            SetGridColumnsVisiblity(2);
+
+            // The merge log uses three columns (team ID, file name, remarks). AddLogVer2 fills rows
+            // by position, so it needs this table and not the conversion log.
+            convertLogTable = new DataTable();
+
+            convertLogTable.Columns.AddRange(new[]
+                                          {
+                                            new DataColumn("teamid", typeof (string)),
+                                            new DataColumn("filename", typeof (string)),
+                                            new DataColumn("remarks", typeof (string)),
+                                          });
+
+            convertLogView = new DataView(convertLogTable);
+            TaishoushaIDGrid.AutoGenerateColumns = false;
+            TaishoushaIDGrid.DataSource = null;
+
             bulkImportWorker.RunWorkerAsync(fileNames);
           }
           else

@@ -189,6 +189,7 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Import
             // 
             // c1_ItemSubNo
             // 
+            this.c1_ItemSubNo.DataPropertyName = "itemsubno";
             this.c1_ItemSubNo.HeaderText = "項目サブNo";
             this.c1_ItemSubNo.Name = "c1_ItemSubNo";
             this.c1_ItemSubNo.ReadOnly = true;

@@ -335,5 +335,19 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Tests
             }
             Assert.Equal("81", JissekiDataSet.GetJissekiValue(JissekiDataSet.Master.Jisseki, Terminal + "-000005", 12, 0));
         }
+
+        [Fact]
+        public void TheLogWindowShowsTheItemSubNumber()
+        {
+            var log = new System.Data.DataTable();
+            log.Columns.Add("handle", typeof(string));
+            log.Columns.Add("itemsubno", typeof(int));
+            log.Rows.Add("年度情報設定", 2024);
+            using (var form = new ImportLogForm(new Form(), new System.Data.DataView(log), new DataGridView()))
+            {
+                form.Show();
+                Assert.Equal(2024, Field<DataGridView>(form, "TaishoushaIDGrid").Rows[0].Cells["c1_ItemSubNo"].Value);
+            }
+        }
     }
 }
