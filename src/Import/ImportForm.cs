@@ -2003,8 +2003,8 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Import
       switch (dlgResult)
       {
         case DialogResult.OK:
-          // If a merge is already running, this list is not queued and that merge's log stays as it
-          // is, since the merge still writes to it.
+          // If a merge is already running, this list is not queued: confirming asks that merge to
+          // cancel, and its log stays as it is, since the merge still writes to it.
           if (!bulkImportWorker.IsBusy)
           {
             SetGridColumnsVisiblity(2);
