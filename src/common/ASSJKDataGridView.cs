@@ -128,13 +128,14 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.common
     {
       #region 寸法関連
       // Ratio of the print font to the on-screen default font, e.g. 9pt over 12pt gives 0.75, used
-      // to scale each cell's font before fitting.
+      // to scale each cell's own style font before fitting.
       float fontSizeRate = font.Size / this.DefaultCellStyle.Font.Size;
 
-      // Totals count only visible rows and columns; if either total is zero the scaling divisions
-      // below throw.
+      // Totals count only visible rows and columns; if either total is zero there is nothing to
+      // print, and the scaling divisions below are not reached.
       decimal gridWidth = GetGridWholeWidth();
       decimal gridHeight = GetGridWholeHeight();
+      if (gridWidth == 0 || gridHeight == 0) return;
 
       decimal paperWidth = rectangle.Width;
       decimal paperHeight = rectangle.Height;
@@ -225,9 +226,9 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.common
             //テキストのサイズを計測するのに使用
             float fontSizeStep = 0.1f;
                         SizeF measuredSize;
-            // The chosen font is scaled by fontSizeRate and then reduced in 0.1pt steps until the
-            // text fits the cell.
-            Font cf = MeasureSizeAndGetFont(e, fontSizeRate, cellWidth, cellHeight, text, useFont, fontSizeStep, out measuredSize);
+            // A cell's own font is scaled by fontSizeRate, the print font is taken at its size; then
+            // it is reduced in 0.1pt steps until the text fits the cell.
+            Font cf = MeasureSizeAndGetFont(e, (f == font) ? 1f : fontSizeRate, cellWidth, cellHeight, text, useFont, fontSizeStep, out measuredSize);
 
                         textBrush = new SolidBrush(cell.InheritedStyle.ForeColor);
 
@@ -287,20 +288,20 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.common
             if (this.Columns[c].Visible)
             {
               borders = this.GetBorderColors(c, ri);
-              e.Graphics.DrawLine(new Pen(borders.Left), cellX[c], cellY[ri], cellX[c], cellY[ri + 1]);
+              using (Pen pen = new Pen(borders.Left)) e.Graphics.DrawLine(pen, cellX[c], cellY[ri], cellX[c], cellY[ri + 1]);
               // The top edge of column 0 is drawn only on the first row or where the cell has a
               // value, so empty first-column cells visually merge with the row above.
               if (ri == 0 || c > 0
                 || (c == 0 && !string.IsNullOrEmpty(this[c, ri].Value as string)))
               {
-                e.Graphics.DrawLine(new Pen(borders.Top), cellX[c], cellY[ri], cellX[c + 1], cellY[ri]);
+                using (Pen pen = new Pen(borders.Top)) e.Graphics.DrawLine(pen, cellX[c], cellY[ri], cellX[c + 1], cellY[ri]);
               }
-              e.Graphics.DrawLine(new Pen(borders.Right), cellX[c + 1], cellY[ri], cellX[c + 1], cellY[ri + 1]);
+              using (Pen pen = new Pen(borders.Right)) e.Graphics.DrawLine(pen, cellX[c + 1], cellY[ri], cellX[c + 1], cellY[ri + 1]);
               // The bottom edge of column 0 is drawn only on the last row, for the same merging
               // effect in the first column.
               if (ri == this.Rows.Count - 1 || c > 0)
               {
-                e.Graphics.DrawLine(new Pen(borders.Bottom), cellX[c], cellY[ri + 1], cellX[c + 1], cellY[ri + 1]);
+                using (Pen pen = new Pen(borders.Bottom)) e.Graphics.DrawLine(pen, cellX[c], cellY[ri + 1], cellX[c + 1], cellY[ri + 1]);
               }
             }
           }
@@ -446,7 +447,7 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.common
         case DataGridViewContentAlignment.BottomLeft:
         case DataGridViewContentAlignment.BottomCenter:
         case DataGridViewContentAlignment.BottomRight:
-          ra.Inflate(0, -delta);
+          ra.Inflate(0, -delta / 2);
           ra.Offset(0, delta / 2);
           break;
         case DataGridViewContentAlignment.NotSet:
@@ -500,7 +501,8 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.common
       Font useFont = null;
       do
       {
-        // A new Font is created each try, and only the last one is returned.
+        // A new Font is created each try; the ones that do not fit are disposed, and only the
+        // last one is returned.
         useFont = new Font(baseFont.FontFamily
                     , fontSize);
 
@@ -508,13 +510,15 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.common
         measuredSize = e.Graphics.MeasureString(text, useFont);
 
         //セル内に収まる時はフォントサイズ決定
-        if (measuredSize.Width <= cellWidth && measuredSize.Height <= cellHeight)
+        if ((measuredSize.Width <= cellWidth && measuredSize.Height <= cellHeight) || fontSize <= fontSizeStep)
         {
-          // The first size at which both width and height fit ends the search.
+          // The first size at which both width and height fit ends the search; so does the
+          // smallest step, where a smaller size would be zero or below.
           break;
         }
 
         //セル内に収まらない時は条件を下げて試す
+        useFont.Dispose();
         fontSize -= fontSizeStep;
       } while (true);
       return useFont;
@@ -527,7 +531,7 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.common
       // is Color.Empty, not Transparent, so it is still painted.
       if (cell.Style.BackColor != Color.Transparent)
       {
-        e.Graphics.FillRectangle(new SolidBrush(cell.Style.BackColor), ra);
+        using (Brush brush = new SolidBrush(cell.Style.BackColor)) e.Graphics.FillRectangle(brush, ra);
       }
     }
 

@@ -114,6 +114,11 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.common
             {
                 foreach (DataGridViewColumn col in grid.Columns)
                 {
+                    // Hidden columns are skipped, as in the data rows.
+                    if (!col.Visible)
+                    {
+                        continue;
+                    }
                     Append(ref line, col.HeaderText, quote, colSeparator);
                 }
 
@@ -124,6 +129,11 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.common
                 // current sort order and shows display-formatted values.
                 foreach (DataGridViewRow row in grid.Rows)
                 {
+                    // The empty row for adding new rows holds no data.
+                    if (row.IsNewRow)
+                    {
+                        continue;
+                    }
                     line = string.Empty;
                     for (int i = 0; i < grid.Columns.Count; i++)
                     {
@@ -237,11 +247,8 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.common
                     tmp += c;
                 }
             }
-            // An empty last field is dropped, so "a," gives one element, not two.
-            if (!string.IsNullOrEmpty(tmp))
-            {
-                list.Add(tmp);
-            }
+            // An empty last field is kept, so "a," gives two elements, a and an empty one.
+            list.Add(tmp);
             return list.ToArray();
         }
 
@@ -427,12 +434,12 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.common
         {
             for (int i = 0; i < values.Length; i++)
             {
-                // Only a value that both starts and ends with a quote is stripped; doubled quotes
-                // inside it stay as they are.
+                // Only a value that both starts and ends with a quote is stripped, and the doubled
+                // quotes inside it become single, for example "ab""c" gives ab"c.
                 if (((values[i] != null) && (values[i].Length >= 2)) && (((values[i].Substring(0, 1) == "\"") && (values[i].Substring(values[i].Length - 1, 1) == "\"")) ))
                 {
                     // strが""で囲まれていたらはずす
-                    values[i] = values[i].Substring(1, values[i].Length - 2);
+                    values[i] = values[i].Substring(1, values[i].Length - 2).Replace("\"\"", "\"");
                 }
             }
         }

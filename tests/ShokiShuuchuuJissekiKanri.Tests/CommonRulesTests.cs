@@ -95,7 +95,7 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Tests
         public void CSVSplitAndGridExport()
         {
             Assert.Equal(new[] { "a", "\"b,c\"" }, CSV.Split("a,\"b,c\"", ','));
-            Assert.Single(CSV.Split("a,", ','));
+            Assert.Equal(new[] { "a", "" }, CSV.Split("a,", ','));
 
             var table = new DataTable();
             table.Columns.Add("name");
@@ -106,6 +106,7 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Tests
             {
                 var grid = new DataGridView { AutoGenerateColumns = false };
                 grid.Columns.Add(new DataGridViewTextBoxColumn { DataPropertyName = "name", HeaderText = "氏名" });
+                grid.Columns.Add(new DataGridViewTextBoxColumn { DataPropertyName = "name", HeaderText = "非表示", Visible = false });
                 grid.Columns.Add(new DataGridViewCheckBoColumnEx { DataPropertyName = "flag", HeaderText = "済", CSVTrueValue = "○", CSVFalseValue = "×" });
                 form.Controls.Add(grid);
                 grid.DataSource = table;
@@ -113,6 +114,7 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Tests
                 string file = Path.GetTempFileName();
                 CSV.ExportAsSJIS(file, grid);
                 string[] lines = File.ReadAllLines(file, CSV.SJISEncoding);
+                Assert.Equal(3, lines.Length);
                 Assert.Equal("\"氏名\",\"済\"", lines[0]);
                 Assert.Equal("\"山田\"\"太郎\"\"\",\"○\"", lines[1]);
                 Assert.Equal("\"佐藤\",\"×\"", lines[2]);

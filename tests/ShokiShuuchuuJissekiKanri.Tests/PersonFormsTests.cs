@@ -1,4 +1,5 @@
 using System;
+using System.Drawing;
 using System.Drawing.Printing;
 using System.IO;
 using System.Linq;
@@ -119,6 +120,44 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Tests
                 doc.Print();
                 Assert.Equal(2, preview.GetPreviewPageInfo().Length);
                 Assert.All(grid.Rows.Cast<DataGridViewRow>(), r => Assert.True(r.Visible));
+            }
+        }
+
+        [Fact]
+        public void GridPrintKeepsThePrintFontAndTheAlignment()
+        {
+            using (var form = new Form())
+            {
+                var grid = new ASSJKDataGridView { AllowUserToAddRows = false, ColumnHeadersVisible = false };
+                form.Controls.Add(grid);
+                grid.Columns.Add("a", "a");
+                grid.Columns.Add("b", "b");
+                grid.Columns.Add("c", "c");
+                grid.Columns[0].Width = grid.Columns[1].Width = 100;
+                grid.Columns[2].Width = 5;
+                grid.DefaultCellStyle.Alignment = DataGridViewContentAlignment.BottomCenter;
+                // The narrow third cell cannot hold its 300 lines even at the smallest size
+                grid.Rows.Add("あ", "あ", string.Join("\n", Enumerable.Repeat("あ", 300)));
+                grid.Rows[0].Height = 100;
+                grid[0, 0].Style.Font = grid.DefaultCellStyle.Font;
+                form.Show();
+
+                // The print font is twice the screen's: the cell with its own font is scaled to it
+                var doc = new PrintDocument();
+                doc.PrintPage += (s, e) => grid.Print(e, new Rectangle(0, 0, 205, 100), new Font(grid.DefaultCellStyle.Font.FontFamily, grid.DefaultCellStyle.Font.Size * 2));
+                var preview = new PreviewPrintController();
+                doc.PrintController = preview;
+                doc.Print();
+                // One pixel a unit; the rows of dark pixels inside each of the two 100 x 100 cells
+                var page = (Bitmap)preview.GetPreviewPageInfo()[0].Image;
+                var ink = new[] { 0, 100 }.Select(x => Enumerable.Range(3, 94).Where(y => Enumerable.Range(x + 3, 94).Any(i => page.GetPixel(i, y).R < 128)).ToList()).ToList();
+                Assert.All(ink, rows => Assert.True(rows.Count > 5 && rows.First() > 50, "text at the bottom of its cell"));
+                Assert.Equal(ink[0].Count, ink[1].Count);
+
+                // With its only row hidden the grid prints nothing
+                grid.CurrentCell = null;
+                grid.Rows[0].Visible = false;
+                doc.Print();
             }
         }
 
