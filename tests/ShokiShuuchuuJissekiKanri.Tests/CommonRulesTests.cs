@@ -1,7 +1,6 @@
 using System.ComponentModel;
 using System.Data;
 using System.IO;
-using System.Reflection;
 using System.Windows.Forms;
 using fensaRex.ShokiShuuchuuJissekiKanri.common;
 using Xunit;
@@ -109,7 +108,7 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Tests
             {
                 box.Text = "12.5";
                 // leaving the field
-                typeof(Control).GetMethod("OnValidating", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(box, new object[] { new CancelEventArgs() });
+                FormDriver.Call(box, typeof(Control), "OnValidating", new CancelEventArgs());
                 Assert.Equal("13", box.Text);
                 Assert.Equal(12.5m, box.Value);
             }

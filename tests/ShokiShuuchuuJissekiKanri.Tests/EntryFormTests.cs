@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using fensaRex.ShokiShuuchuuJissekiKanri.common;
 using fensaRex.ShokiShuuchuuJissekiKanri.Data;
@@ -206,8 +205,7 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Tests
                 {
                     sheet.Show();
                     var grid = All(sheet).OfType<DataGridView>().Single();
-                    typeof(DataGridView).GetMethod("OnCellClick", BindingFlags.NonPublic | BindingFlags.Instance)
-                        .Invoke(grid, new object[] { new DataGridViewCellEventArgs(grid.Columns["cAnswer10Pts"].Index, 0) });
+                    Call(grid, typeof(DataGridView), "OnCellClick", new DataGridViewCellEventArgs(grid.Columns["cAnswer10Pts"].Index, 0));
 
                     Assert.Equal("10", grid.Rows[0].Cells["cAnswer"].Value);
                     Assert.Equal(10m, sheet.ScoreAsDecimal);

@@ -40,6 +40,12 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Tests
             return f => f.BeginInvoke(action, f);
         }
 
+        /// <summary>Calls a non-public instance method that type declares.</summary>
+        public static object Call(object target, Type type, string method, params object[] args)
+        {
+            return type.GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(target, args);
+        }
+
         public static void Click(object form, string buttonField)
         {
             Field<Button>(form, buttonField).PerformClick();

@@ -31,11 +31,6 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Tests
         {
         }
 
-        static object Call(object target, Type type, string method, params object[] args)
-        {
-            return type.GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(target, args);
-        }
-
         /// <summary>Focus leaving a box: its Validating and Validated events.</summary>
         static void Leave(Control c)
         {

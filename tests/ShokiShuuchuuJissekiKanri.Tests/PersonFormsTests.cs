@@ -3,7 +3,6 @@ using System.Drawing;
 using System.Drawing.Printing;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using fensaRex.ShokiShuuchuuJissekiKanri.common;
 using fensaRex.ShokiShuuchuuJissekiKanri.Data;
@@ -189,7 +188,7 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Tests
             {
                 main.Show();
                 Form shown = null;
-                Run(() => typeof(MainForm).GetMethod("AddTaishoushaButton_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(main, new object[] { main, EventArgs.Empty }),
+                Run(() => Call(main, typeof(MainForm), "AddTaishoushaButton_Click", main, EventArgs.Empty),
                     Later(f => (shown = f).Close()));
                 Assert.True(shown.IsDisposed);
                 GC.Collect();
