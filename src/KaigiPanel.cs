@@ -46,7 +46,7 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri
         /// <summary>
         /// Backing field for ShowHousinKetteiCombo only; nothing else in this panel reads it.
         /// </summary>
-        private bool tk;
+        private bool showHousinKetteiCombo;
         private Label label1;
         private Label label2;
         private HidukeTextBox KaigiHidukeBox;
@@ -58,8 +58,8 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri
         /// </summary>
         public bool ShowHousinKetteiCombo
         {
-            get => this.tk;
-            set => this.tk = value;
+            get => this.showHousinKetteiCombo;
+            set => this.showHousinKetteiCombo = value;
         }
 
         #endregion

@@ -14,7 +14,7 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri
         public static UserInfo UserInfo = new UserInfo();
         public static bool hamkenMode = false;
         public static bool RebootMode = false;
-        static string tn;
+        static string appName;
         /// <summary>
         /// アプリケーションのメイン エントリ ポイントです。
         /// </summary>
@@ -120,10 +120,10 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri
 
         public static String AppName {
             get {
-                return tn;
+                return appName;
             }
             set {
-                tn = value;
+                appName = value;
             }
         }
 
