@@ -836,14 +836,14 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri
             if (flag == false) {
                 // Containers are recursed into; only buttons enabled now are disabled and
                 // recorded, so re-enabling restores exactly those.
-                foreach (var c in p.Controls) {
-                    if (((Control)c).HasChildren) {
-                        EnableButtons((Control)c, flag);
+                foreach (Control c in p.Controls) {
+                    if (c.HasChildren) {
+                        EnableButtons(c, flag);
                         continue;
                     }
 
-                    if (((Control)c) is Button) {
-                        Button b = (Button)((Control)c);
+                    if (c is Button) {
+                        Button b = (Button)c;
 
                         if (b.Enabled) {
                             b.Enabled = false;
