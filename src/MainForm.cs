@@ -107,12 +107,10 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri
         private void EditTaishousha(int rowIndex)
         {
             TaishoushaEntryForm.TaishoushaEntryFormMode mode = TaishoushaEntryForm.TaishoushaEntryFormMode.Edit;
-            string id = string.Empty;
 
             DataRowView rowView = TaishoushaListGrid.Rows[rowIndex].DataBoundItem as DataRowView;
-            var taishoushaRow = rowView;
-            if (taishoushaRow != null) {
-                var row = taishoushaRow.Row as JissekiDataSet.TaishoushaRow;
+            if (rowView != null) {
+                var row = rowView.Row as JissekiDataSet.TaishoushaRow;
 
                 if (row != null) {
                     // The lookup after the dialog returns discards its result.
@@ -321,13 +319,13 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri
                 if (targetRow != null) {
                     // A DBNull memo is saved as an empty string so SetJissekiValue never receives
                     // DBNull.
-                    string taishoushasya = targetRow.IsTaishoushaMemoNull()
+                    string memo = targetRow.IsTaishoushaMemoNull()
                         ? ""
                         : targetRow.TaishoushaMemo;
                     string oid = targetRow.TaishoushaID;
 
-                    Debug.WriteLine("{0}={1}", oid, taishoushasya);
-                    JissekiDataSet.SetJissekiValue(JissekiDataSet.Master.Jisseki, oid, JissekiDataSet.JissekiItemID.Memo, 0, taishoushasya);
+                    Debug.WriteLine("{0}={1}", oid, memo);
+                    JissekiDataSet.SetJissekiValue(JissekiDataSet.Master.Jisseki, oid, JissekiDataSet.JissekiItemID.Memo, 0, memo);
 
                     SaveJisseki(false);
                 }
@@ -458,8 +456,7 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri
         {
             // Null when nothing was right clicked; DeleteTaishousha treats null or empty as
             // "nothing to do".
-            string oid = this.rightClickedRow != null ? this.rightClickedRow.TaishoushaID : null;
-            return oid;
+            return this.rightClickedRow != null ? this.rightClickedRow.TaishoushaID : null;
         }
 
         /// <summary>
@@ -768,7 +765,6 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri
             JissekiDataSet.InitMaster();
 
 
-            DataTable master = JissekiDataSet.Master.Taishousha;
             this.backgroundWorker1.ReportProgress(90);
 
             // Only a main terminal removes team info for unregistered teams.
@@ -827,8 +823,7 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri
 
         private void EnableButtons(bool flag)
         {
-            var target = this;
-            EnableButtons(target, flag);
+            EnableButtons(this, flag);
         }
 
         private void EnableButtons(Control p, bool flag)
@@ -855,8 +850,7 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri
                 }
             }
             else {
-                foreach (var key in OriginalFlags.Keys) {
-                    var b = key;
+                foreach (var b in OriginalFlags.Keys) {
                     b.Enabled = this.OriginalFlags[b];
                 }
                 this.OriginalFlags.Clear();
@@ -869,17 +863,16 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri
         private void UpdateRecordCountLabel()
         {
             // The label counts every Taishousha row, not only those the view shows.
-            int views = this.taishoushaView.Count;
             int count = JissekiDataSet.Master.Taishousha.Rows.Count;
-            int shuukeiTaishoukai = CountShuukeiTaishougai();
+            int shuukeiTaishougai = CountShuukeiTaishougai();
 
             // Example: 1200 people with 3 excluded shows "対象者一覧  (1,200件、うち集計対象外3件)"; with none
             // excluded the suffix is omitted.
             string msg = string.Format("{0} ({1:#,0}件{2})"
                                         , "対象者一覧 "
                                         , count
-                                        , shuukeiTaishoukai > 0
-                                            ? String.Format("、うち集計対象外{0:#,0}件", shuukeiTaishoukai)
+                                        , shuukeiTaishougai > 0
+                                            ? String.Format("、うち集計対象外{0:#,0}件", shuukeiTaishougai)
                                             : "");
             this.groupBox1.Text = msg;
         }
@@ -890,8 +883,7 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri
         /// <returns></returns>
         private static int CountShuukeiTaishougai()
         {
-            int shuukeiTaishoukai = JissekiDataSet.Master.Taishousha.Count(x => !JissekiDataSet.IsShuukeiTaishou(x.ShuukeiTaishousha));
-            return shuukeiTaishoukai;
+            return JissekiDataSet.Master.Taishousha.Count(x => !JissekiDataSet.IsShuukeiTaishou(x.ShuukeiTaishousha));
         }
 
         private void tsmChangeTaishoushaID_Click(object sender, EventArgs e)
@@ -1136,14 +1128,12 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri
             List<string> oids = JissekiDataSet.Master.Jisseki.AsEnumerable().Where(x => !TaishoushaID.IsTaishoushaIDForTeam(x.TaishoushaID)).Select(x => x.TaishoushaID).Distinct().ToList();
             // The largest ID is chosen by string comparison; throws if there are no people.
             string maxOid = oids.Max(x => x);
-            string maxQid = TaishoushaID.GetShortID(maxOid);
             // New short IDs continue past the largest existing one. Example: largest short ID 120
             // gives 121, 122, and so on, advancing for every copy in every round.
             int qid = Convert.ToInt32(TaishoushaID.GetShortID(maxOid)) + 1;
 
             for (int i = 0; i < count; i++) {
-                foreach (var x in oids) {
-                    string oid = x;
+                foreach (var oid in oids) {
                     string teamId = TaishoushaID.GetTeamID(oid);
                     string newOid = TaishoushaID.GetLongID(teamId, qid++);
 
