@@ -33,7 +33,7 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Jisseki
     }
 
 
-    #region Vindows フォーム デザイナで生成されたコード
+    #region Windows フォーム デザイナで生成されたコード
 
     private TableLayoutPanel tableLayoutPanel2;
     private Label TaishoushaIDLabel;
@@ -497,7 +497,6 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Jisseki
       monsinAnswerTable.Columns.Add("Answer", typeof(string));
 
       ValuesAndColumns = new MonsinValues();
-      int ptsColumnNo = 0;
       foreach (var v in values)
       {
         // Points in a decimal score become underscores, e.g. 1.5 gives "cAnswer1_5Pts". The data
@@ -561,15 +560,14 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Jisseki
       }
 
       //  幅が不足している列をチェックして調整
-      List<DataGridViewColumn> visibleColumns = new List<DataGridViewColumn>();
+      List<DataGridViewColumn> narrowColumns = new List<DataGridViewColumn>();
       // Each pass sets only the columns still narrower than their preferred width to the new
       // weight, 10 more than the last. Columns raised earlier keep their weight. It stops when
       // none or all columns are short, since the same weight on every column changes no width. It
       // also stops when the weight reaches 1000, so there are at most 90 passes.
       while (fillWeight < 1000)
       {
-        bool isLargerAdjusted = false;
-        visibleColumns.Clear();
+        narrowColumns.Clear();
         foreach (MonsinValueCdScoreColumn v in ValuesAndColumns)
         {
           valueAndColumn = v;
@@ -577,16 +575,16 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Jisseki
           if (valueAndColumn.Column.Width
             < valueAndColumn.Column.GetPreferredWidth(DataGridViewAutoSizeColumnMode.AllCells,true))
           {
-            visibleColumns.Add(valueAndColumn.Column);
+            narrowColumns.Add(valueAndColumn.Column);
           }
         }
         // 幅が不足している列がある場合は不足しなくなるまで繰り返し！！
-        if (visibleColumns.Count > 0 
-          && visibleColumns.Count != ValuesAndColumns.Count)
+        if (narrowColumns.Count > 0 
+          && narrowColumns.Count != ValuesAndColumns.Count)
         {
           // 拡大
           fillWeight += 10;
-          foreach (DataGridViewColumn col in visibleColumns)
+          foreach (DataGridViewColumn col in narrowColumns)
           {
             col.FillWeight = fillWeight;
             System.Diagnostics.Debug.WriteLine("{0}->{1}",col.Index,fillWeight);
@@ -743,9 +741,7 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Jisseki
     }
     private string GetAnswer(DataGridViewColumn column)
     {
-      string cd = ValuesAndColumns[column].GetMainCode();
-
-      return cd;
+      return ValuesAndColumns[column].GetMainCode();
     }
 
     /// <summary>QuestionNoから回答を取得する</summary>
@@ -976,11 +972,11 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Jisseki
           DataRowView drv = row.DataBoundItem as DataRowView;
           if (drv != null)
           {
-            DataRow mR = drv.Row;
-            if (mR != null)
+            DataRow answerRow = drv.Row;
+            if (answerRow != null)
             {
-              int questionNo = (int)(mR[cQuestionNo.DataPropertyName]);
-              string answer = DBStatic.DBToString(mR[cAnswer.DataPropertyName]);
+              int questionNo = (int)(answerRow[cQuestionNo.DataPropertyName]);
+              string answer = DBStatic.DBToString(answerRow[cAnswer.DataPropertyName]);
               dt.AddMonsinJissekiRow(taishoushaID, itemID, jissekiNo, questionNo, answer);
             }
           }
@@ -1029,12 +1025,10 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Jisseki
 
     private void MonsinEntryForm_FormClosed(object sender, FormClosedEventArgs e)
     {
-      int i = 0;
     }
 
     private void MonsinEntryForm_FormClosing(object sender, FormClosingEventArgs e)
     {
-      int i = 0;
     }
 
     #endregion
