@@ -17,9 +17,9 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Jisseki
     /// </summary>
     public class MonsinDASCEntryForm : MonsinEntryForm
     {
-        string to;
+        string haikai;
         #region properties
-        public string Haikai { get { return to; } set { to = value; } }
+        public string Haikai { get { return haikai; } set { haikai = value; } }
         #endregion properties
 
         protected override void Dispose(bool disposing)
@@ -88,13 +88,13 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Jisseki
             // against GetAnswer is case-sensitive.
             Haikai = "";
 
-            int[] a = { 5, 6 };
+            int[] questionNos = { 5, 6 };
 
-            foreach (int n in a)
+            foreach (int questionNo in questionNos)
             {
                 foreach (string s in new string[] { "b", "c", "d" })
                 {
-                    if (s.Equals(GetAnswer(n)))
+                    if (s.Equals(GetAnswer(questionNo)))
                     {
                         Haikai = "あり";
                         return;
