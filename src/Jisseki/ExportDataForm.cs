@@ -119,8 +119,8 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Jisseki
             // FilterIndex is 1-based, and 0 is treated like 1, so the .dat filter is chosen first.
             saveFileDialog1.FilterIndex = 0;
             saveFileDialog1.OverwritePrompt = true;
-            string areaID = string.Format("実績-{0}", SettingDataSet.AreaID);
-            saveFileDialog1.FileName = areaID;
+            string fileName = string.Format("実績-{0}", SettingDataSet.AreaID);
+            saveFileDialog1.FileName = fileName;
             switch (saveFileDialog1.ShowDialog())
             {
                 // Yes falls through to OK, so both results save the same way.
