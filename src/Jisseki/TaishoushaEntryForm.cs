@@ -502,12 +502,12 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Jisseki
                 var hiyouArgs = CalcHiyouGoukei();
                 foreach (var p in panels)
                 {
-                    var ctrl = p.GetControl(70, 0);
+                    var ctrl = p.GetControl((int)JissekiDataSet.JissekiItemID.Hiyou, 0);
                     if (ctrl != null)
                     {
                         hiyouGoukeiTbox = ctrl as TextBoxEx;
                     }
-                    ctrl = p.GetControl(71, 0);
+                    ctrl = p.GetControl((int)JissekiDataSet.JissekiItemID.TankaNendo, 0);
                     if (ctrl != null)
                     {
                         hiyouGengouNendo = ctrl as GengouNendoBox;
@@ -720,8 +720,8 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Jisseki
                     // When nothing was edited, the base year on screen can still differ from the
                     // current setting year. The user must confirm the change before the new year
                     // is written and saving goes ahead.
-                    var hiyouGengouNendo = GetControl(71, 0) as GengouNendoBox;
-                    var hiyouGoukeiTbox = GetControl(70, 0) as TextBoxEx;
+                    var hiyouGengouNendo = GetControl((int)JissekiDataSet.JissekiItemID.TankaNendo, 0) as GengouNendoBox;
+                    var hiyouGoukeiTbox = GetControl((int)JissekiDataSet.JissekiItemID.Hiyou, 0) as TextBoxEx;
                     string newNendo = GengouNendoBox.GetNendoText(SettingDataSet.Nendo);
                     if (hiyouGengouNendo != null && hiyouGengouNendo.Text != newNendo)
                     {
