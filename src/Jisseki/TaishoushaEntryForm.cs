@@ -100,8 +100,7 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Jisseki
             }
             set
             {
-                var val = value;
-                base.DataModified = val;
+                base.DataModified = value;
                 if (value == false)
                 {
                     foreach (var p in panels)
@@ -110,7 +109,7 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Jisseki
                     }
                 }
 
-                base.DataModified = val;
+                base.DataModified = value;
             }
         }
 
@@ -555,8 +554,7 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Jisseki
             var hiyouKeisan = new common.Hiyou.HiyouKeisan();
             hiyouKeisan.SetJissekiTable(jissek);
 
-            var args = hiyouKeisan.Calc(this.Key.TaishoushaID);
-            return args;
+            return hiyouKeisan.Calc(this.Key.TaishoushaID);
 
         }
 
@@ -807,10 +805,9 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Jisseki
                 // Pending changes are committed first, so the delete-and-add below is the only
                 // change set that SaveJisseki writes.
                 jissekiTable.AcceptChanges();
-                var tmpTable = JissekiDataSet.Master.Jisseki;
                 var taishoushaID = Key.TaishoushaID;
                 var protectedInfo = new List<JissekiDataSet.JissekiItemID>() { JissekiDataSet.JissekiItemID.Created, JissekiDataSet.JissekiItemID.Memo };
-                var deleted = JissekiDataSet.DeleteJisseki(tmpTable, taishoushaID, null, protectedInfo, new List<JissekiDataSet.JissekiItemID>() { JissekiDataSet.JissekiItemID.Created });
+                var deleted = JissekiDataSet.DeleteJisseki(jissekiTable, taishoushaID, null, protectedInfo, new List<JissekiDataSet.JissekiItemID>() { JissekiDataSet.JissekiItemID.Created });
                 // DeleteJisseki is asked to report Created, and a reported Created row shows that
                 // the record was saved before.
                 var isUpdated = deleted != null && deleted.Contains(JissekiDataSet.JissekiItemID.Created);
@@ -848,7 +845,7 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Jisseki
                     this.ShuukeiTaishoushaCheckBox.Checked ? "TRUE" : "FALSE");
                 JissekiDataSet.SaveJisseki();
                 RemoveModifiedMarks();
-                var t = JissekiDataSet.GetTaishoushaRow(JissekiDataSet.Master.Jisseki, Key.TaishoushaID);
+                JissekiDataSet.GetTaishoushaRow(JissekiDataSet.Master.Jisseki, Key.TaishoushaID);
                 // After the first save the form switches to Edit, so the title shows the ID and
                 // the closing prompt no longer treats the record as new.
                 this.Mode = TaishoushaEntryFormMode.Edit;
