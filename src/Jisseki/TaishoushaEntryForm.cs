@@ -218,8 +218,8 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Jisseki
 
         public void LoadItems()
         {
-            var t00 = DateTime.Now;
-            System.Diagnostics.Debug.WriteLine("LoadItems-start@{0}", t00);
+            var loadStart = DateTime.Now;
+            System.Diagnostics.Debug.WriteLine("LoadItems-start@{0}", loadStart);
             this.SuspendLayout();
             tabControl1.SuspendLayout();
             try
@@ -317,7 +317,7 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Jisseki
                 this.ResumeLayout(false);
                 tabControl1.PerformLayout();
                 this.PerformLayout();
-                System.Diagnostics.Debug.WriteLine("LoadItems - end@{0} ({1})", DateTime.Now, DateTime.Now-t00);
+                System.Diagnostics.Debug.WriteLine("LoadItems - end@{0} ({1})", DateTime.Now, DateTime.Now-loadStart);
             }
         }
 
@@ -422,24 +422,24 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Jisseki
 
         void SetupControls(object sender, JissekiGroupPanel.ValueControlEventArgs e, JissekiItemKey itemKey, JissekiGroupPanel panel)
         {
-            bool flag = GetModifiedFlag(sender);
-            if (flag == true)
+            bool modified = GetModifiedFlag(sender);
+            if (modified == true)
             {
                 // The panel sits in a TableLayoutPanel inside the TabPage, so its parent's parent
                 // is the tab to mark.
                 SetModifiedMark((TabPage)panel.Parent.Parent);
             }
             // Once set, the modified flag stays set here; only a load or a save clears it.
-            DataModified = DataModified ? true : flag;
+            DataModified = DataModified ? true : modified;
 
             if (sender is ComboBox)
             {
                 var combo = sender as ComboBox;
                 string text = combo.Text;
-                var itemKeyDic = MasterDataSet.Master.ItemMaster.FindByItemID(e.ItemKey.ItemID);
-                if (itemKeyDic != null)
+                var itemRow = MasterDataSet.Master.ItemMaster.FindByItemID(e.ItemKey.ItemID);
+                if (itemRow != null)
                 {
-                    var eventString = itemKeyDic.SelectionEvent;
+                    var eventString = itemRow.SelectionEvent;
                     if (!string.IsNullOrEmpty(eventString))
                     {
                         // Each rule reads "<text>E=ids D=ids", where ids are joined by '+'. For
@@ -549,10 +549,10 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Jisseki
         /// </summary>
         private common.Hiyou.HiyouKeisanArgs CalcHiyouGoukei()
         {
-            var jissek = GenerateTempJissekiTable();
+            var jisseki = GenerateTempJissekiTable();
 
             var hiyouKeisan = new common.Hiyou.HiyouKeisan();
-            hiyouKeisan.SetJissekiTable(jissek);
+            hiyouKeisan.SetJissekiTable(jisseki);
 
             return hiyouKeisan.Calc(this.Key.TaishoushaID);
 
@@ -644,7 +644,7 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Jisseki
                     sameTaishoushaCheckBox.Checked = true;
                     oldTaishoushaID.Text = oldID;
                 }
-                var shuukeix = JissekiDataSet.GetJissekiValue(
+                var storedShuukei = JissekiDataSet.GetJissekiValue(
                     JissekiDataSet.Master.Jisseki
                     , Key.TaishoushaID
                     , JissekiDataSet.JissekiItemID.ShuukeiTaishousha
@@ -652,8 +652,8 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Jisseki
                 // A missing value counts as TRUE. Any value other than "0" or a case-insensitive
                 // "false" is turned into "TRUE", so the default branch of the switch below is not
                 // reached by any stored value.
-                var shuukei = shuukeix ?? "TRUE";
-                if (shuukeix == null || shuukeix != "0" && !string.Equals("false", shuukeix, StringComparison.CurrentCultureIgnoreCase))
+                var shuukei = storedShuukei ?? "TRUE";
+                if (storedShuukei == null || storedShuukei != "0" && !string.Equals("false", storedShuukei, StringComparison.CurrentCultureIgnoreCase))
                 {
                     shuukei = "TRUE";
                 }
@@ -695,12 +695,12 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Jisseki
                 // modified; the AddNew branch below then marks a new record as modified so closing
                 // it still asks for confirmation.
                 DataModified = false;
-                var pa = panels[4];
+                var panel = panels[4];
                 // Runs the selection rules of item 49 on the fifth panel once after every load, so
                 // controls it enables or disables match the loaded values; it assumes at least
                 // five panels and that panels[4] holds item 49, and it runs before LoadingData is
                 // cleared so the cost total is not recomputed here.
-                SetupControls(pa.itemDictionary[49], new JissekiGroupPanel.ValueControlEventArgs(new JissekiItemKey(49)), new JissekiItemKey(49), pa);
+                SetupControls(panel.itemDictionary[49], new JissekiGroupPanel.ValueControlEventArgs(new JissekiItemKey(49)), new JissekiItemKey(49), panel);
                 LoadingData = false;
                 if (Mode == TaishoushaEntryFormMode.AddNew)
                 {
@@ -731,8 +731,8 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Jisseki
                         //現在は計算結果が表示と異なる場合は保存しないようになっているため、この処置は不要と考えられるが
                         //この対象者群では既に処置が済んでいるとの認識のため変更しない。
 
-                        var msgx = string.Format("単価基準(所要額の基準となる年度)が変更されますが、よろしいですか？\r\n{0} → {1}", hiyouGengouNendo.Text, newNendo);
-                        if (MsgBox.ShowConfirm(msgx, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1) == DialogResult.Cancel)
+                        var message = string.Format("単価基準(所要額の基準となる年度)が変更されますが、よろしいですか？\r\n{0} → {1}", hiyouGengouNendo.Text, newNendo);
+                        if (MsgBox.ShowConfirm(message, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1) == DialogResult.Cancel)
                         {
                             return;
                         }
@@ -906,12 +906,12 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Jisseki
 
         private void sameTaishoushaCheckBox_CheckedChanged(object sender, EventArgs e)
         {
-            var flag = ((CheckBox)sender).Checked;
+            var isChecked = ((CheckBox)sender).Checked;
             this.DataModified = true;
-            this.SetOldTaishoushaInfoStatus(flag);
+            this.SetOldTaishoushaInfoStatus(isChecked);
         }
 
-        void SetOldTaishoushaInfoStatus(bool flag)
+        void SetOldTaishoushaInfoStatus(bool enabled)
         {
             Control[] controls = 
                 new Control[] { 
@@ -921,14 +921,14 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Jisseki
             for (int i = 0; i < controls.Length; i++)
             {
                 var ctrl = controls[i];
-                ctrl.Enabled = flag;
+                ctrl.Enabled = enabled;
             }
         }
 
         private void ShuukeiTaishoushaCheckBox_CheckedChanged(object sender, EventArgs e)
         {
-            var flag = ShuukeiTaishoushaCheckBox.Checked;
-            this.txtID.BackColor = flag ? this.BackColor : Color.DarkGray;
+            var isShuukeiTaishousha = ShuukeiTaishoushaCheckBox.Checked;
+            this.txtID.BackColor = isShuukeiTaishousha ? this.BackColor : Color.DarkGray;
         }
 
         protected override string GetFormClosingConfirmationMessage()
