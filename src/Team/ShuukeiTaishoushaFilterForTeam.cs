@@ -28,7 +28,7 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Team {
 		/// </summary>
 		private static void InitInfoArray() {
 			infoArray = new Dictionary<TeamIDType, TeamSelectorInfo>(TeamIDTypes.Length);
-			var prefInfo = new TeamSelectorInfo(0, TeamID.PrefLength, (CheckedListViewEx)null);
+			var prefInfo = new TeamSelectorInfo(0, TeamID.PrefLength, null);
 			var cityInfo = prefInfo.GetNextPartInfo(TeamID.DelimiterInTeamID.Length, TeamID.CityLength, null);
 			var teamInfo = cityInfo.GetNextPartInfo(TeamID.DelimiterInTeamID.Length, TeamID.TeamLength, null);
 			infoArray.Add(TeamIDType.Pref, prefInfo);

@@ -174,7 +174,7 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Team
         {
             CheckedList<string, string> items = new CheckedList<string, string>(
             JissekiDataSet.Master.Jisseki
-                .Where(x => x.ItemID == 701 && !string.IsNullOrEmpty(x.ItemValue))
+                .Where(x => x.ItemID == JissekiDataSet.NendoItemID && !string.IsNullOrEmpty(x.ItemValue))
                 .Select(x => x.ItemValue).Distinct().Select(x => new CheckedListItem<string, string>(x))
                 );
             return items;

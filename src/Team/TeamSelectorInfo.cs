@@ -45,10 +45,9 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Team {
             if (id.Length < PosStart + Length) {
                 // An ID too short to contain this part yields null instead of a partial key. id
                 // must be non-null.
-                return null; ;
+                return null;
             }
-            string s = id.Substring(PosStart, Length);
-            return s;
+            return id.Substring(PosStart, Length);
         }
     }
 }
