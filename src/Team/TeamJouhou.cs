@@ -220,8 +220,6 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Team
 
         private void InitKihonJouhouPanel()
         {
-            MasterDataSet.TeamBasicItemMasterDataTable ibMaster = new MasterDataSet.TeamBasicItemMasterDataTable();
-            ibMaster = MasterDataSet.Master.TeamBasicItemMaster;
             jissekiPanel1 = new JissekiGroupPanel();
             jissekiPanel1.ValueControlValidated += this.jissekiPanel1_ValueControlValidated;
             jissekiPanel1.KoumokuColumnSizeType = SizeType.AutoSize;
@@ -239,12 +237,6 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Team
             if (!this.DataModified && e.Panel.GetControl(e.ItemKey.ItemID, e.ItemKey.ItemSubNo) is IJissekiSingleValueControl && ((IJissekiSingleValueControl)e.Panel.GetControl(e.ItemKey.ItemID, e.ItemKey.ItemSubNo)).Modified)
             {
                 this.DataModified = true;
-            }
-            var target = e.Panel.GetControl(e.ItemKey.ItemID, e.ItemKey.ItemSubNo);
-            var ctrl = target as IJissekiSingleValueControl;
-            if (ctrl != null)
-            {
-                bool changed = ctrl.Modified;
             }
         }
 
@@ -360,13 +352,9 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Team
                 CalcRuikei(i);
             }
 
-            DataGridViewColumn gridCol;
-            int n;
             foreach (ColClass cc in GetujiColumns)
             {
-                gridCol = cc.GridCol;
-                n = gridCol.Index;
-                CalcHeikin(n);
+                CalcHeikin(cc.GridCol.Index);
             }
         }
 
@@ -435,7 +423,6 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Team
                         }
                         #endregion
                     }
-                    string kaigi = label1.Text;
                     var kaigiTanka = KaigiHeikinHiyouBox.Value;
                     // The meeting cost is stored only when the box holds a decimal value. A blank
                     // box leaves nothing for the item after the delete above.
@@ -591,18 +578,16 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Team
         {
             // A prefix match means that a team ID which is the prefix of another team's ID matches
             // that team's members too.
-            var A00 = taishoushaIDList0.Where(x => x.StartsWith(teamID) && !x.Contains("チーム"));
-            var A01 = taishoushaIDList0.Where(x => x.StartsWith(teamID) && !x.Contains("チーム"));
+            var memberIDs = taishoushaIDList0.Where(x => x.StartsWith(teamID) && !x.Contains("チーム"));
+            var memberIDsToNarrow = taishoushaIDList0.Where(x => x.StartsWith(teamID) && !x.Contains("チーム"));
             string nendoText = tankaNendo.ToGengouNendo();
 
-            var B010 = JissekiDataSet.Master.Jisseki.AsEnumerable().Where(x => x.ItemID == 71 && !string.IsNullOrEmpty(x.ItemValue) && x.ItemValue.Equals(nendoText));
-            var B020 = B010.Select(x => x.TaishoushaID);
-            var A0102 = A01.Intersect(B020);
+            var tankaNendoRows = JissekiDataSet.Master.Jisseki.AsEnumerable().Where(x => x.ItemID == (int)JissekiDataSet.JissekiItemID.TankaNendo && !string.IsNullOrEmpty(x.ItemValue) && x.ItemValue.Equals(nendoText));
+            var tankaNendoIDs = tankaNendoRows.Select(x => x.TaishoushaID);
+            var membersInTankaNendo = memberIDsToNarrow.Intersect(tankaNendoIDs);
 
 
-            IEnumerable<string> A0103 = A0102;
-
-            return new IEnumerable<string>[] { A00, A0103 };
+            return new IEnumerable<string>[] { memberIDs, membersInTankaNendo };
         }
 
         /// <summary>
@@ -688,7 +673,6 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Team
                     #endregion
                 }
                 #region 会議平均
-                string kaigi = label1.Text;
                 // The box is blanked before loading, so the meeting cost stays empty unless a
                 // stored value parses.
                 KaigiHeikinHiyouBox.Text = "";
@@ -708,8 +692,6 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Team
                 #endregion
                 #endregion
                 #region 活動報告の処理(2)
-                int daikeiSurutateRow = 0;
-
                 foreach (DataGridViewRow row in geppouGrid.Rows)
                 {
                     DataRowView rowview = row.DataBoundItem as DataRowView;
@@ -736,7 +718,6 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Team
                             {
                                 rowview[dataCol.ColumnName] = DBNull.Value;
                             }
-                            daikeiSurutateRow++;
                         }
                     }
                 }
