@@ -78,7 +78,7 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Team
         {
             private EnumerableRowCollection<JissekiDataSet.JissekiRow> GetTeamInfoRows(string teamID)
             {
-                // The key is normalised the same way as in InitTeamInfoRowsDictionaryForShuukeiso,
+                // The key is normalised the same way as in InitTeamInfoRowsDictionaryForShuukei,
                 // so terminal or team forms of an ID reach the same entry.
                 string id = TeamID.GetTeamIDForTeamJouhou(teamID, TeamIDType.Team);
 
@@ -265,10 +265,9 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Team
         private IEnumerable<decimal> GetDecimalValueList(int itemID)
         {
 
-            IEnumerable<decimal> konkaiValueList = null;
             // Only values that parse as decimal are kept; the query is lazy and runs against
             // current data each time it is enumerated.
-            konkaiValueList = JissekiDataSet.Master.GetJissekiRows(taishoushaIDList, itemID).Where(x => decimal.TryParse(x.ItemValue, out decimal tempD)).Select(x => decimal.Parse(x.ItemValue));
+            IEnumerable<decimal> konkaiValueList = JissekiDataSet.Master.GetJissekiRows(taishoushaIDList, itemID).Where(x => decimal.TryParse(x.ItemValue, out decimal tempD)).Select(x => decimal.Parse(x.ItemValue));
             return konkaiValueList;
         }
 
@@ -327,10 +326,8 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Team
 
         private List<string> GetTaishoushaList(int candidatesItemID, string candidatesValues)
         {
-            List<string> id = null;
             string jouken = GetCandidatesJouken(candidatesItemID, candidatesValues);
-            id = GetTaishoushaList(taishoushaIDList, jouken);
-            return id;
+            return GetTaishoushaList(taishoushaIDList, jouken);
 
         }
 
@@ -365,9 +362,7 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Team
 
         private void SetNissuuGoukeiWaruTaishoushaSuu(int rowIndex, MasterDataSet.TeamReportMasterRow row, ref int colIndex)
         {
-            var taishoushaIDList = this.taishoushaIDList;
-
-            List<string> taishoushaList = taishoushaIDList;
+            List<string> taishoushaList = this.taishoushaIDList;
 
             //対象となる対象者IDのリストを確定します
             Regex filterRe = new Regex(@"#([0-9]+)=([^#]+)");
@@ -623,7 +618,7 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Team
         {
 
             // Item 70 with sub-number 0 holds each person's cost.
-            var rows = JissekiDataSet.Master.GetJissekiRows(taishoushaIDList, 70).Where(x => x.ItemSubNo == 0);
+            var rows = JissekiDataSet.Master.GetJissekiRows(taishoushaIDList, (int)JissekiDataSet.JissekiItemID.Hiyou).Where(x => x.ItemSubNo == 0);
 
             var noCalcTaishousha = rows.Where(x => x.IsItemValueNull() || string.IsNullOrEmpty(x.ItemValue));
             var noCalcTaishousha2 = rows.Where(x => !x.IsItemValueNull() && !string.IsNullOrEmpty(x.ItemValue) && !decimal.TryParse(x.ItemValue, out decimal d));
@@ -706,17 +701,16 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Team
                                         case "値範囲別件数＋平均値":
                                         case "値範囲別件数＋平均値＋徘徊リスク":
                                         case "値範囲別件数＋平均値＋介入時との差異":
-                                            foreach (DataRowView aasnnRow in jissekiView)
+                                            foreach (DataRowView jissekiRowView in jissekiView)
                                             {
-                                                var tid = aasnnRow["TaishoushaID"] as string;
+                                                var tid = jissekiRowView["TaishoushaID"] as string;
                                                 if (!taishoushaIDList.Contains(tid))
                                                 {
                                                     continue;
                                                 }
-                                                var ssns = aasnnRow["ItemValue"] as string;
+                                                var itemValue = jissekiRowView["ItemValue"] as string;
                                                 decimal value = 0;
-                                                bool isInRange = false;
-                                                if (decimal.TryParse(ssns, out value) &&
+                                                if (decimal.TryParse(itemValue, out value) &&
                                                     (rangeRow.IsMinValueNull() || rangeRow.MinValue <= value) &&
                                                     (rangeRow.IsMaxValueNull() || value <= rangeRow.MaxValue))
                                                 {
@@ -753,7 +747,7 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Team
                                         SetValueIntoCell(ref colIndex, rowIndex, count);
                                         if (totalCount != 0)
                                         {
-                                            SetPercentIntoCell(ref colIndex, rowIndex, (decimal)count / totalCount, row);
+                                            SetPercentIntoCell(ref colIndex, rowIndex, count / totalCount, row);
                                         }
                                         else
                                         {
@@ -810,8 +804,8 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Team
                                         case "値範囲別件数＋平均値":
                                         case "値範囲別件数＋平均値＋徘徊リスク":
                                         case "値範囲別件数＋平均値＋介入時との差異":
-                                            var jou = JissekiDataSet.Master.GetJissekiRows(boshuudan, row.SourceItemID1).Where(x => decimal.TryParse(x.ItemValue, out decimal tempD));
-                                            var decimalValuesInGroup = jou.Where(x => (rangeRow.IsMinValueNull() || rangeRow.MinValue <= decimal.Parse(x.ItemValue)) && (rangeRow.IsMaxValueNull() || decimal.Parse(x.ItemValue) <= rangeRow.MaxValue)).Select(x => decimal.Parse(x.ItemValue));
+                                            var decimalRows = JissekiDataSet.Master.GetJissekiRows(boshuudan, row.SourceItemID1).Where(x => decimal.TryParse(x.ItemValue, out decimal tempD));
+                                            var decimalValuesInGroup = decimalRows.Where(x => (rangeRow.IsMinValueNull() || rangeRow.MinValue <= decimal.Parse(x.ItemValue)) && (rangeRow.IsMaxValueNull() || decimal.Parse(x.ItemValue) <= rangeRow.MaxValue)).Select(x => decimal.Parse(x.ItemValue));
                                             if (decimalValuesInGroup != null && decimalValuesInGroup.Count() > 0)
                                             {
                                                 count = decimalValuesInGroup.Count();
@@ -847,7 +841,7 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Team
                                         SetValueIntoCell(ref colIndex, rowIndex, count);
                                         if (totalCount != 0)
                                         {
-                                            SetPercentIntoCell(ref colIndex, rowIndex, (decimal)count / totalCount, row);
+                                            SetPercentIntoCell(ref colIndex, rowIndex, count / totalCount, row);
                                         }
                                         else
                                         {
@@ -878,8 +872,7 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Team
                 decimal totalValue = 0;
                 foreach (var value in values)
                 {
-                    var d = value;
-                    totalValue += d;
+                    totalValue += value;
                 }
 
                 var list = new List<decimal>(values);
@@ -961,12 +954,10 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Team
 
         private List<string> GetTaishoushaList(List<string> sourceIDList, string jissekiJouken)
         {
-            List<string> lst = null;
-
             var jv = new DataView(JissekiDataSet.Master.Jisseki);
             jv.RowFilter = jissekiJouken;
 
-            lst = new List<string>(
+            var lst = new List<string>(
                 jv.ToTable().AsEnumerable().Where(x => x["taishoushaid"] is string).GroupBy(x => (string)x["taishoushaid"]).Where(x => sourceIDList.Contains(x.Key)).Select(x => x.Key));
 
             return lst;
@@ -990,11 +981,7 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Team
 
         private EnumerableRowCollection<JissekiDataSet.JissekiRow> GetJissekiRowsByTaishoushaIDList(IEnumerable<string> idList)
         {
-            EnumerableRowCollection<JissekiDataSet.JissekiRow> rows;
-
-            rows = JissekiDataSet.Master.Jisseki.Where(x => idList.Contains(x.TaishoushaID));
-
-            return rows;
+            return JissekiDataSet.Master.Jisseki.Where(x => idList.Contains(x.TaishoushaID));
         }
 
         /// <summary>
@@ -1282,7 +1269,7 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Team
             {
                 if (assjkDataGridView1.Columns[col].Visible)
                 {
-                    var dc = dt.Columns.Add(string.Format("#{0}", column++), typeof(string));
+                    dt.Columns.Add(string.Format("#{0}", column++), typeof(string));
                 }
             }
             for (int row = 0; row < assjkDataGridView1.Rows.Count; row++)
@@ -1671,7 +1658,7 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Team
                                 SetRowDisabled(rowIndex);
                                 // Without shared team information, the figure is the average of
                                 // each team's average for item 4001.
-                                var average = CalcTeamAverage(teamInfo, row, 4001, shuukeiMode.Nendo);
+                                var average = CalcTeamAverage(teamInfo, row, (int)JissekiDataSet.JissekiItemID.TeamHiyouHeikin, shuukeiMode.Nendo);
                                 SetDecimalValueIntoCell(ref colIndex, rowIndex, average);
                                 SetTextIntoCell(ref colIndex, rowIndex, "円/時間");
                             }
@@ -2221,7 +2208,7 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Team
                                     SetDecimalValueIntoCell(ref colIndex, rowIndex, riskList.Count);
                                     if (totalCount != 0)
                                     {
-                                        SetPercentIntoCell(ref colIndex, rowIndex, (decimal)riskList.Count / totalCount, row);
+                                        SetPercentIntoCell(ref colIndex, rowIndex, riskList.Count / totalCount, row);
                                     }
                                     else
                                     {
