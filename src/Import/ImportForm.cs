@@ -140,7 +140,7 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Import
 
         // A file counts as lacking a team ID when its name matches neither file-name pattern.
         var noTeamIDCount = fileNames.Select(x => new SameVersionDataImportInfo(Path.GetFileName(x)))
-          .Where(x => !(x == null))
+          .Where(x => x != null)
           .Select(x => x.EncTeamID)
           .Count(x => x == null);
 
@@ -194,7 +194,7 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Import
 
     private void importPreviousVersionDataButton_Click(object sender, EventArgs e)
     {
-      var tb = GetFileNameTextBox((object)importPreviousVersionDataButton);
+      var tb = GetFileNameTextBox(importPreviousVersionDataButton);
 
       if (tb == null)
       {
@@ -396,11 +396,11 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Import
 
     private DataFileVersionEnum GetDataFileVersion(object sender)
     {
-      if (sender == (object)importPreviousVersionDataButton || sender == (object)FileSelectButton1)
+      if (sender == importPreviousVersionDataButton || sender == FileSelectButton1)
       {
         return DataFileVersionEnum.PreviousVersion;
       }
-      else if (sender == (object)mergeDataButton || sender == (object)FileSelectButton2)
+      else if (sender == mergeDataButton || sender == FileSelectButton2)
       {
         return DataFileVersionEnum.SameVersion;
       }
@@ -712,7 +712,7 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Import
       var groupedIDList = teamsGroup.GroupBy(x => {
         return x.Key == null ? null : (x.Key.Length <= v2WholeIDLengthWithoutTerminalCd ? x.Key : x.Key.Substring(0, v2WholeIDLengthWithoutTerminalCd));
       });
-      var correctIDList = groupedIDList.Where(x => !(x.Key == null));
+      var correctIDList = groupedIDList.Where(x => x.Key != null);
       multiTeamCheck = correctIDList != null && correctIDList.Count() > 1;
       // This is evaluated only when at most one valid team group exists, and it is true when that
       // group holds more than one terminal. With no valid group it is false.
@@ -770,9 +770,9 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Import
         statusLabel.Text = string.Format("{0} テーブル({1:#,0}レコード)を取込中...", dtOldVer.TableName, dtOldVer.Rows.Count);
         Refresh();
 
-        var j = dtMain.GetType() == typeof(JissekiDataSet.JissekiDataTable);
+        var isJisseki = dtMain.GetType() == typeof(JissekiDataSet.JissekiDataTable);
         int dataVersion = defaultDataVersion;
-        if (j)
+        if (isJisseki)
         {
           var oldJisseki = (JissekiDataSet.JissekiDataTable)dtOldVer;
 
@@ -829,7 +829,7 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Import
 
           int[] subNoList = null;
 
-          if (j)
+          if (isJisseki)
           {
             var itemID = (int)drOldVer["itemid"];
 
@@ -921,7 +921,7 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Import
           }
         }
 
-        if (j)
+        if (isJisseki)
         {
           if (dataVersion == defaultDataVersion)
           {
@@ -941,13 +941,13 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Import
     {
       // Participants with a non-empty value in item 70 get the unit-price year, written in era
       // form, set to the given year. The log shows that year and the number of people.
-      var tidList = (from x in jisseki.AsEnumerable() where x.ItemID == 70 && !string.IsNullOrEmpty(x.ItemValue) select x.TaishoushaID).ToArray();
+      var tidList = (from x in jisseki.AsEnumerable() where x.ItemID == (int)JissekiDataSet.JissekiItemID.Hiyou && !string.IsNullOrEmpty(x.ItemValue) select x.TaishoushaID).ToArray();
       foreach (var tid in tidList)
       {
         JissekiDataSet.SetJissekiValue(jisseki, tid, JissekiDataSet.JissekiItemID.TankaNendo, tankaNendo.ToGengouNendo());
       }
       jisseki.AcceptChanges();
-      AddLog("", "", "単価基準年度設定", 71, "単価基準年度", tankaNendo.ToGengouNendo(), string.Format("{0:#,0}人の単価基準年度を{1}に設定しました。", tidList.Count(), tankaNendo.ToGengouNendo()));
+      AddLog("", "", "単価基準年度設定", (int)JissekiDataSet.JissekiItemID.TankaNendo, "単価基準年度", tankaNendo.ToGengouNendo(), string.Format("{0:#,0}人の単価基準年度を{1}に設定しました。", tidList.Count(), tankaNendo.ToGengouNendo()));
     }
 
     private static void CheckNendo(ref int dataVersion, JissekiDataSet.JissekiDataTable oldJisseki)
@@ -1392,7 +1392,7 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Import
     private static List<string> GetTeamIDListToImport(string teamIDToOpen, DataTable dtImport)
     {
       var teamFound =
-        dtImport.AsEnumerable().Where(x => !(TaishoushaID.GetTeamID((string)x["TaishoushaID"]) == null))
+        dtImport.AsEnumerable().Where(x => TaishoushaID.GetTeamID((string)x["TaishoushaID"]) != null)
           .Select(x => TaishoushaID.GetTeamID((string)x["TaishoushaID"]))
           .GroupBy(x => x)
           .Select(x => x.Key)
@@ -1674,8 +1674,6 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Import
         var teamIDTypeToOpen = TeamID.GetIDType(encTeamID);
         var teamIDTypeToImport = TeamID.GetIDType(SettingDataSet.AreaID);
 
-        var checkPass = false;
-
         if (teamIDTypeToImport == TeamIDType.Team || teamIDTypeToImport == TeamIDType.Terminal)
         {
           // A team or terminal user may merge only files of the same team, with terminal codes
@@ -1775,7 +1773,7 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Import
       HashSet<string> taishoushaIDList = new HashSet<string>();
       foreach (var team in teamList)
       {
-        if (!(team.Key == null))
+        if (team.Key != null)
         {
           foreach (var terminal in team)
           {
@@ -1798,7 +1796,7 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Import
         return x.Key == null ? null : (x.Key.Length <= wholeIDLengthWithoutTerminalCd ? x.Key : x.Key.Substring(0, wholeIDLengthWithoutTerminalCd));
       });
 
-      var correctIDList = groupedIDList.Where(x => !(x.Key == null));
+      var correctIDList = groupedIDList.Where(x => x.Key != null);
       multiTeamCheck = correctIDList != null && correctIDList.Count() > 1;
       multiTerminalCheck = correctIDList != null && !multiTeamCheck && correctIDList.Any(x => x.Count() > 1);
       dataWithWrongIDExist = groupedIDList != null && correctIDList != null && groupedIDList.Count() != correctIDList.Count();
@@ -1971,7 +1969,7 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Import
         }
 
         JissekiDataSet.SetJissekiValue(JissekiDataSet.Master.Jisseki, tid, JissekiDataSet.JissekiItemID.Hiyou, 0, hiyouGoukeiString);
-        Debug.WriteLine("{0}={1}", new object[] { tid, hiyouGoukeiString });
+        Debug.WriteLine("{0}={1}", tid, hiyouGoukeiString);
       }
     }
 
