@@ -78,7 +78,7 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.common.Hiyou
             decimal kaigiHiyou = 0;
             // The average meeting cost is stored per team. The year goes in the sub-number slot,
             // and 4001 is the item ID.
-            JissekiDataSet.JissekiRow r = JissekiDataSet.Master.Jisseki.FindByTaishoushaIDItemSubNoItemID(teamID, nendo, 4001);// 4001 会議平均費用
+            JissekiDataSet.JissekiRow r = JissekiDataSet.Master.Jisseki.FindByTaishoushaIDItemSubNoItemID(teamID, nendo, (int)JissekiDataSet.JissekiItemID.TeamHiyouHeikin);// 4001 会議平均費用
 
             // A missing or non-numeric meeting rate fails the whole meeting calculation before any
             // subject rows are read.
@@ -92,7 +92,7 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.common.Hiyou
 
             // Quotes in the ID are escaped so the value stays inside the filter literal. Rows with
             // an empty value are skipped.
-            JissekiView.RowFilter = string.Format("TaishoushaID='{0}' AND ItemID={1} AND ItemValue<>''", EscapeFilterValue(taishoushaID), 36);
+            JissekiView.RowFilter = string.Format("TaishoushaID='{0}' AND ItemID={1} AND ItemValue<>''", EscapeFilterValue(taishoushaID), (int)JissekiDataSet.JissekiItemID.KaigiShoyouJikan);
             if (JissekiView.Count == 0)
             {
                 // No meeting-time rows is not an error. The meeting total stays 0 and the visit
@@ -158,7 +158,7 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.common.Hiyou
 
                 // Item 23 is the visit duration in minutes. A visit without one fails the whole
                 // calculation.
-                JissekiDataSet.JissekiRow jtaishoushashosu = jissekiTable.FindByTaishoushaIDItemSubNoItemID(taishoushaID, itemSubNo, 23); // 訪問所要時間
+                JissekiDataSet.JissekiRow jtaishoushashosu = jissekiTable.FindByTaishoushaIDItemSubNoItemID(taishoushaID, itemSubNo, (int)JissekiDataSet.JissekiItemID.HoumonShoyouJikan); // 訪問所要時間
                 if (jtaishoushashosu == null)
                 {
                     args.HoumonHiyouStatus = "所要時間不明";
@@ -256,7 +256,7 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.common.Hiyou
             List<int> houmonItemSubNos = new List<int>();
             // The sub-numbers come from rows for the duration item (23) and the four staff-type
             // items, so a visit with only a staff type still gets reported.
-            JissekiView.RowFilter = string.Format("TaishoushaID='{0}' AND ItemID IN ({1}, {2}) AND ItemValue<>''", EscapeFilterValue(taishoushaID), 23, houmonShokushuJissekiItemIDFilter);
+            JissekiView.RowFilter = string.Format("TaishoushaID='{0}' AND ItemID IN ({1}, {2}) AND ItemValue<>''", EscapeFilterValue(taishoushaID), (int)JissekiDataSet.JissekiItemID.HoumonShoyouJikan, houmonShokushuJissekiItemIDFilter);
             foreach (DataRowView item in JissekiView)
             {
                 int itemSubNo = (int)item["ItemSubNo"];
@@ -284,7 +284,7 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.common.Hiyou
         /// These are the item IDs of the four staff-type slots. They must match the
         /// HoumonTantouShokushu enum values used in the lookup.
         /// </summary>
-        static string houmonShokushuJissekiItemIDFilter = string.Join(",", new int[] { 24, 25, 26, 27 });
+        static string houmonShokushuJissekiItemIDFilter = string.Join(",", new int[] { (int)JissekiDataSet.JissekiItemID.HoumonTantouShokushu, (int)JissekiDataSet.JissekiItemID.HoumonTantouShokushu2, (int)JissekiDataSet.JissekiItemID.HoumonTantouShokushu3, (int)JissekiDataSet.JissekiItemID.HoumonTantouShokushu4 });
     }
     public class HiyouKeisanProblemKey
     {
