@@ -79,9 +79,7 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.common
         {
             if (Directory.Exists(dir))
             {
-                // This checks only for the literal file name, which has the same value as
-                // DataFileName.
-                string path = Path.Combine(dir, "jisseki.dat");
+                string path = Path.Combine(dir, DataFileName);
                 if (File.Exists(path))
                 {
                     return true;
