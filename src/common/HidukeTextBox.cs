@@ -109,10 +109,10 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.common
         {
             string parsingTarget = text;
             DateTime date = DateTime.Now;
-            bool flag = false;
+            bool matched = false;
             if (text != null)
             {
-                flag = false;
+                matched = false;
                 foreach (Regex re in new Regex[] { re8 , re4 })
                 {
                     if (re.IsMatch(text))
@@ -125,11 +125,11 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.common
                             text.Substring(text.Length - 4, 2),
                             text.Substring(text.Length - 2, 2)
                             );
-                        flag = true;
+                        matched = true;
                         break;
                     }
                 }
-                if (!flag)
+                if (!matched)
                 {
                     if (re6.IsMatch(text))
                     {
@@ -138,7 +138,7 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.common
                         string ddStr = re6.Match(text).Groups["DD"].Value;
                         // A 6-digit entry is always read as a Heisei date.
                         parsingTarget = string.Format("{0}{1}/{2}/{3}", "平成", eeStr, mmStr, ddStr);
-                        flag = true;
+                        matched = true;
                     }
                     else if (reW.IsMatch(text))
                     {
@@ -150,7 +150,7 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.common
                             eeStr,
                             seiki8Str.Substring(seiki8Str.Length- 4, 2),
                             seiki8Str.Substring(seiki8Str.Length - 2, 2));
-                        flag = true;
+                        matched = true;
                     }
                 }
             }
