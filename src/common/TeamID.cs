@@ -105,12 +105,12 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.common
 
             TeamIDPart prefInfo = new TeamIDPart(TeamID.PrefLength);
             TeamIDPart cityInfo = new TeamIDPart(TeamID.CityLength, prefInfo);
-            TeamIDPart jougenInfo = new TeamIDPart(TeamID.TeamLength, cityInfo);
-            TeamIDPart terminalInfo = new TeamIDPart(TeamID.TerminalLength, jougenInfo);
+            TeamIDPart teamInfo = new TeamIDPart(TeamID.TeamLength, cityInfo);
+            TeamIDPart terminalInfo = new TeamIDPart(TeamID.TerminalLength, teamInfo);
 
             TeamIDPartInfoDictionary.Add(TeamIDType.Pref, prefInfo);
             TeamIDPartInfoDictionary.Add(TeamIDType.City, cityInfo);
-            TeamIDPartInfoDictionary.Add(TeamIDType.Team, jougenInfo);
+            TeamIDPartInfoDictionary.Add(TeamIDType.Team, teamInfo);
             TeamIDPartInfoDictionary.Add(TeamIDType.Terminal, terminalInfo);
 
             checkerDictionary = new Dictionary<Regex, TeamIDType>();
@@ -122,7 +122,7 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.common
             checkerDictionary.Add(new Regex(@"^$"), TeamIDType.Country);
             checkerDictionary.Add(prefInfo.FullMatchRegex, TeamIDType.Pref);
             checkerDictionary.Add(cityInfo.FullMatchRegex, TeamIDType.City);
-            checkerDictionary.Add(jougenInfo.FullMatchRegex, TeamIDType.Team);
+            checkerDictionary.Add(teamInfo.FullMatchRegex, TeamIDType.Team);
             checkerDictionary.Add(terminalInfo.FullMatchRegex, TeamIDType.Terminal);
         }
 
