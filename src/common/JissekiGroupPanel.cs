@@ -244,7 +244,6 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.common
             int columns = 0;
             foreach (DataRowView dv in view)
             {
-                var o = dv.Row;
                 var row = dv.Row as MasterDataSet.ItemMasterRow;
                 if (row == null)
                     continue;
@@ -788,12 +787,10 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.common
 
             var ret = new Dictionary<JissekiItemKey, string>();
             var done = new List<Control>();
-            var item = new KeyValuePair<int, Control>();
             try
             {
                 foreach (var c in itemDictionary)
                 {
-                    item = new KeyValuePair<int, Control>(c.Key, c.Value);
                     if (c.Value == null)
                         continue;
 
@@ -813,7 +810,6 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.common
                     }
                     else
                     {
-                        var t = c.Value.Text;
                         // Simple controls are keyed by item ID alone, using the control's Text.
                         ret.Add(new JissekiItemKey(c.Key), c.Value.Text);
                     }
@@ -958,7 +954,6 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.common
 
             int maxWidth = Math.Max(cb.Width, minWidth);
             int maxWidthWork = 0;
-            string maxItem = string.Empty;
 
             // Only DataRowView items are measured, read through DisplayMember; items of any other
             // type leave the width unchanged.
@@ -975,7 +970,6 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.common
                     if (maxWidthWork > maxWidth)
                     {
                         maxWidth = maxWidthWork;
-                        maxItem = s;
                     }
                 }
             }

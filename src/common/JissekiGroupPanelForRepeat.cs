@@ -70,7 +70,7 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.common
             this.Controls.Add(btnAddNewRow, 0, RowCount - 1);
 
             string remarks = GetRemarksLabelTextForButton();
-            Label remarksLabel = GetAndArrangeItemRemarksLabelControl(RowCount - 1, true, remarks);
+            GetAndArrangeItemRemarksLabelControl(RowCount - 1, true, remarks);
 
         }
 
@@ -142,7 +142,7 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.common
                     string remarks = GetRemarksLabelText(rowIndexAfter);
                     if (!string.IsNullOrEmpty(remarks))
                     {
-                        Label remarksLabel = GetAndArrangeItemRemarksLabelControl(rowIndexAfter, true, remarks);
+                        GetAndArrangeItemRemarksLabelControl(rowIndexAfter, true, remarks);
                     }
                 }
             }
