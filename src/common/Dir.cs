@@ -58,16 +58,14 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.common
         /// <returns></returns>
         public static string GetDefaultJissekiDataDirectory(string areaID)
         {
-            var wk = Path.Combine(AppDataPath, areaID);
-            return wk;
+            return Path.Combine(AppDataPath, areaID);
         }
 
         public static string GetDefaultJissekiDataDirectory()
         {
             // The folder depends on SettingDataSet.AreaID at the moment of the call, so it changes
             // when the area changes.
-            var wk = Dir.GetDefaultJissekiDataDirectory(SettingDataSet.AreaID);
-            return wk;
+            return Dir.GetDefaultJissekiDataDirectory(SettingDataSet.AreaID);
         }
 
         /// <summary>
@@ -150,8 +148,7 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.common
             {
                 get
                 {
-                    var wk = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), v2AppName);
-                    return wk;
+                    return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), v2AppName);
                 }
             }
 
@@ -184,9 +181,7 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.common
                 {
                     // The path is built even when the file or folder does not exist; check
                     // V2DataExists before opening it.
-                    var dataDir = V2JissekiDataDirectory;
-                    var wk = Path.Combine(dataDir, v2DataFile);
-                    return wk;
+                    return Path.Combine(V2JissekiDataDirectory, v2DataFile);
                 }
             }
         }

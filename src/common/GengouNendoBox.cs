@@ -20,10 +20,9 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.common
         /// </summary>
         public static int GetSubNoForMonth(int nendo, int m)
         {
-            int ret = 0 < m && m < NendoStartMonth ?
+            return 0 < m && m < NendoStartMonth ?
                 (nendo + 1) * 100 + m :
                 nendo * 100 + m;
-            return ret;
         }
     }
     /// <summary>
@@ -78,8 +77,7 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.common
                 if (value <= 0) { return; }
                 try
                 {
-                    string nendoText = GetNendoText(value);
-                    base.Text = nendoText;
+                    base.Text = GetNendoText(value);
                     seireki = value;
                 }
                 catch (Exception)
@@ -90,8 +88,7 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.common
         public static string GetNendoText(int value)
         {
             DateTime dt = new DateTime(value, kijunGappi.Month, kijunGappi.Day);
-            string nendoText = dt.ToString(warekiFormat, Wareki.warekiFormatInfo);
-            return nendoText;
+            return dt.ToString(warekiFormat, Wareki.warekiFormatInfo);
         }
 
         public void Reload()

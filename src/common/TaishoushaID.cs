@@ -98,21 +98,18 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.common
         {
             // Builds "{0:000000}" from Length. Wider numbers are not cut, so 1234567 stays
             // "1234567".
-            String s = String.Format("{0:"+ "".PadRight(Length, '0') +"}", n);
-            return s;
+            return String.Format("{0:"+ "".PadRight(Length, '0') +"}", n);
         }
 
         public static string GetLongID(string teamID, string taishoushaID)
         {
             String taishoushaShortID = GetShortID(taishoushaID);
             // A null short ID formats as empty, leaving the result ending in the bare delimiter.
-            String s = String.Format("{0}{1}{2}", teamID, DelimiterBetweenTeamAndTaishousha, taishoushaShortID);
-            return s;
+            return String.Format("{0}{1}{2}", teamID, DelimiterBetweenTeamAndTaishousha, taishoushaShortID);
         }
         public static string GetLongID(string teamID, int taishoushaID)
         {
-            String s = GetLongID(teamID, GetShortID(taishoushaID));
-            return s;
+            return GetLongID(teamID, GetShortID(taishoushaID));
         }
 
         /// <summary>
@@ -122,13 +119,11 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.common
         {
             if (fullTaishoushaIDRegex.IsMatch(taishoushaID))
             {
-                String teamID = fullTaishoushaIDRegex.Match(taishoushaID).Groups["teamid"].Value;
-                return teamID;
+                return fullTaishoushaIDRegex.Match(taishoushaID).Groups["teamid"].Value;
             }
             else if (fullTaishoushaIDRegexForTeamInfo.IsMatch(taishoushaID))
             {
-                String teamID = fullTaishoushaIDRegexForTeamInfo.Match(taishoushaID).Groups["teamid"].Value;
-                return teamID;
+                return fullTaishoushaIDRegexForTeamInfo.Match(taishoushaID).Groups["teamid"].Value;
             }
             return null;
         }

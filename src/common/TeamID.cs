@@ -32,8 +32,7 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.common
             {
                 // With the defaults (2, 3, 2, 1 and an empty delimiter) this is 2+0+3+0+2+0+1 = 8
                 // characters.
-                int length = TeamID.PrefLength + DelimiterInTeamID.Length + TeamID.CityLength + DelimiterInTeamID.Length + TeamID.TeamLength + DelimiterInTeamID.Length + TeamID.TerminalLength;
-                return length;
+                return TeamID.PrefLength + DelimiterInTeamID.Length + TeamID.CityLength + DelimiterInTeamID.Length + TeamID.TeamLength + DelimiterInTeamID.Length + TeamID.TerminalLength;
             }
         }
 
@@ -43,9 +42,7 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.common
             {
                 // Drops the terminal part and the delimiter before it: 8 - (1 + 0) = 7 with the
                 // defaults.
-                int length = WholeIDLength - (TeamID.TerminalLength + TeamID.DelimiterInTeamID.Length);
-                
-                return length;
+                return WholeIDLength - (TeamID.TerminalLength + TeamID.DelimiterInTeamID.Length);
             }
         }
 
@@ -730,19 +727,14 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.common
         /// </summary>
         public static string GetTaishoushaIDForTeamJouhou(string teamID, TeamIDType type)
         {
-            string officeId = teamID;
-
-            string longId = TaishoushaID.GetLongID(officeId, "チーム");
-
-            return longId;
+            return TaishoushaID.GetLongID(teamID, "チーム");
         }
 
         public static string GetTaishoushaIDForCommonTeamJouhou(string teamID)
         {
             string team1 = GetTeamIDForTeamJouhou(teamID, TeamIDType.Team);
 
-    		string teamID10 = TeamID.GetTaishoushaIDForTeamJouhou( team1, TeamIDType.Team);
-            return teamID10;
+    		return TeamID.GetTaishoushaIDForTeamJouhou( team1, TeamIDType.Team);
         }
 
         /// <summary>

@@ -37,9 +37,8 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.common
         {
             // The era letter is prefixed to the era date, so a date in the 30th year of an era is
             // formatted as its letter followed by "30.MM.dd".
-            string wk = string.Format("{0}{1}", GetEraAlphabet(hiduke),
+            return string.Format("{0}{1}", GetEraAlphabet(hiduke),
                       hiduke.ToString("yy.MM.dd", warekiCultureInfo));
-            return wk;
         }
 
         public static string GetEraAlphabet(DateTime hiduke)
@@ -70,8 +69,7 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.common
             {
                 // With the Japanese calendar, "yyy" gives the year within the era, so in the first
                 // full year of an era the result is 1.
-                int wareki = Convert.ToInt32(hiduke.ToString("yyy", warekiCultureInfo));
-                return wareki;
+                return Convert.ToInt32(hiduke.ToString("yyy", warekiCultureInfo));
             }
             catch (Exception)
             {

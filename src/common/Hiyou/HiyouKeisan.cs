@@ -276,8 +276,7 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.common.Hiyou
 
         protected virtual string GetTeamIDForTeamJouhou(string taishoushaID)
         {
-            string teamID=TeamID.GetTeamIDForTeamJouhou(taishoushaID, TeamIDType.Terminal);
-            return teamID;
+            return TeamID.GetTeamIDForTeamJouhou(taishoushaID, TeamIDType.Terminal);
         }
 
         /// <summary>

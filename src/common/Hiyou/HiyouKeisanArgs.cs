@@ -30,9 +30,7 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.common.Hiyou
                 }
                 // The result always goes through this second conversion, whether it came from the
                 // constructor argument or was derived.
-                var temp = TeamID.GetTaishoushaIDForTeamJouhou(teamIDForJouhou, TeamIDType.Terminal);
-
-                return temp;
+                return TeamID.GetTaishoushaIDForTeamJouhou(teamIDForJouhou, TeamIDType.Terminal);
             }
             private set
             {
