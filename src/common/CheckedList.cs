@@ -137,11 +137,9 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.common {
 			get {
 				// ToList takes a snapshot, so check changes made later do not alter a sequence
 				// already returned.
-				var list = (from x in this.AsEnumerable()
+				return (from x in this.AsEnumerable()
 							where x.CheckState
 							select x.Key).ToList();
-
-				return list;
 			}
 			set {
 				// All checks are cleared first, so only the given keys end up checked. Given keys

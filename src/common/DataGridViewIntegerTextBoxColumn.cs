@@ -19,8 +19,7 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.common
         {
             // base.Clone copies the column and its cell template, so the cast back to this type
             // always holds.
-            DataGridViewIntegerTextBoxColumn col = (DataGridViewIntegerTextBoxColumn)base.Clone();
-            return col;
+            return (DataGridViewIntegerTextBoxColumn)base.Clone();
         }
 
         /// <summary>

@@ -58,8 +58,7 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.common
         public object Value
         {
             get {
-                string text = Text;
-                return GetHidukeValue(text);
+                return GetHidukeValue(Text);
             }
             set {
                 bool oldModified = Modified;
@@ -94,9 +93,7 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.common
         #region event handlers
         private void HidukeTextBox_Validating(object sender, CancelEventArgs e)
         {
-            string text = Text;
-            object newValue = GetHidukeValue(text);
-            Value = newValue;
+            Value = GetHidukeValue(Text);
         }
         #endregion event handlers
 
@@ -155,8 +152,7 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.common
                 }
             }
             // The time part is dropped from the result so that the value is always a whole day.
-            bool success = Wareki.TryParse(parsingTarget, out date);
-            if (success)
+            if (Wareki.TryParse(parsingTarget, out date))
             {
                 return date.Date;
             }

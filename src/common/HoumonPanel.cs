@@ -152,9 +152,7 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.common
                 case (int)JissekiDataSet.JissekiItemID.HoumonTantouShokushu3:
                 case (int)JissekiDataSet.JissekiItemID.HoumonTantouShokushu4:
                     {
-                        ComboBoxEx c = GetShokushuComboBox(itemID);
-
-                        return c;
+                        return GetShokushuComboBox(itemID);
                     }
                 default:
                     return null;

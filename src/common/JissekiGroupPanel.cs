@@ -119,8 +119,7 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.common
         {
             if (itemDictionary != null && itemDictionary.ContainsKey(itemID))
             {
-                var c = itemDictionary[itemID];
-                return c;
+                return itemDictionary[itemID];
             }
             else
                 return null;
@@ -414,8 +413,7 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.common
                 {
                     if (item.Value == c)
                     {
-                        var itemKey = new JissekiItemKey(item.Key, 1);
-                        return itemKey;
+                        return new JissekiItemKey(item.Key, 1);
                     }
                 }
             }
@@ -617,8 +615,7 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.common
         /// <returns></returns>
         protected QuestionsPanel GetQuestionsPanel(MasterDataSet.ItemMasterRow row)
         {
-            QuestionsPanel p = new QuestionsPanel(row);
-            return p;
+            return new QuestionsPanel(row);
         }
 
         /// <summary>
@@ -658,20 +655,17 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.common
 
         protected TextBoxEx GetNumericTextBox()
         {
-            var ret = new NumTextBox();
-            return ret;
+            return new NumTextBox();
         }
 
         protected TextBoxEx GetIntegerTextBox()
         {
-            var ret = new IntegerTextBox();
-            return ret;
+            return new IntegerTextBox();
         }
 
         protected TextBoxEx GetDateBox()
         {
-            var ret = new HidukeTextBox();
-            return ret;
+            return new HidukeTextBox();
         }
 
         protected TextBoxEx GetCalcTextBox()
@@ -708,8 +702,7 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.common
 
         protected TextBoxEx GetTextBox()
         {
-            var ret = new TextBoxEx();
-            return ret;
+            return new TextBoxEx();
         }
 
         /// <summary>
@@ -826,8 +819,7 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.common
 
         public virtual List<Control> GetDataEntryControls()
         {
-            var ret = new List<Control>(itemDictionary.Values);
-            return ret;
+            return new List<Control>(itemDictionary.Values);
         }
         /// <summary>
         /// データ入力用コントロールの変更フラグセット
@@ -948,8 +940,7 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.common
             else if (cb != null && dt != null && cb.Items.Count != dt.Rows.Count)
             {
                 cb.Invalidate();
-                var newTable = dt.Copy();
-                cb.DataSource = newTable;
+                cb.DataSource = dt.Copy();
             }
 
             int maxWidth = Math.Max(cb.Width, minWidth);

@@ -188,8 +188,7 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.common
                 rp = c.Parent as RepeatablePanel;
                 if (rp != null && panelDictionary.ContainsValue(rp))
                 {
-                    Jisseki.JissekiItemKey ik = new Jisseki.JissekiItemKey(rp.GetItemID(c), rp.ItemSubNo);
-                    return ik;
+                    return new Jisseki.JissekiItemKey(rp.GetItemID(c), rp.ItemSubNo);
                 }
             }
 

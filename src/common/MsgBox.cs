@@ -21,8 +21,7 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.common
             const MessageBoxButtons btn = MessageBoxButtons.YesNo;
             const MessageBoxIcon icon = MessageBoxIcon.Question;
 
-            DialogResult result = ShowDialog(msg, btn, icon);
-            return result;
+            return ShowDialog(msg, btn, icon);
         }
         public static DialogResult ShowDialog(string msg, MessageBoxButtons buttons, MessageBoxIcon icon)
         {
@@ -42,8 +41,7 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.common
         /// <returns></returns>
         public static DialogResult ShowInfo(string msg)
         {
-            DialogResult result = ShowDialog(msg, MessageBoxButtons.OK, MessageBoxIcon.Information);
-            return result;
+            return ShowDialog(msg, MessageBoxButtons.OK, MessageBoxIcon.Information);
 
         }
         /// <summary> エラーメッセージを表示する
@@ -52,8 +50,7 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.common
         /// <returns></returns>
         public static DialogResult ShowError(string msg)
         {
-            DialogResult result = ShowDialog(msg, MessageBoxButtons.OK, MessageBoxIcon.Error);
-            return result;
+            return ShowDialog(msg, MessageBoxButtons.OK, MessageBoxIcon.Error);
         }
 
         /// <summary>
@@ -65,9 +62,7 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.common
         {
             const MessageBoxButtons btn = MessageBoxButtons.OKCancel;
 
-            DialogResult result = ShowDialog(msg, btn, icon, defaultButton);
-
-            return result;
+            return ShowDialog(msg, btn, icon, defaultButton);
         }
 
         /// <summary>
@@ -79,9 +74,7 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.common
         {
             const MessageBoxButtons btn = MessageBoxButtons.YesNoCancel;
 
-            DialogResult result = ShowDialog(msg, btn, icon, defaultButton);
-
-            return result;
+            return ShowDialog(msg, btn, icon, defaultButton);
         }
 
     }

@@ -58,8 +58,7 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.common
                 {
                     try
                     {
-                        decimal i = Convert.ToDecimal(value);
-                        DecimalValue = i;
+                        DecimalValue = Convert.ToDecimal(value);
                     }
                     catch (Exception)
                     {
@@ -109,8 +108,7 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.common
             {
                 try
                 {
-                    decimal i = Convert.ToDecimal(d);
-                    return GetFormattedString(i, focused);
+                    return GetFormattedString(Convert.ToDecimal(d), focused);
                 }
                 catch (Exception)
                 {
