@@ -198,8 +198,7 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.common
         public static void Import(string fileName, DataTable table, bool firstRowContainsColumnNames)
         {
             // The overload with no encoding argument reads the file as UTF-8.
-            Encoding enc = Encoding.UTF8;//default is UTF8
-            Import(fileName, table, firstRowContainsColumnNames, enc);
+            Import(fileName, table, firstRowContainsColumnNames, Encoding.UTF8);
         }
 
         /// <summary>
