@@ -121,10 +121,10 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.common {
                         // gap.
                         leftNext += width + (int)(totalMarginBetweenBoxes / (float)boxes.Length);
 
-                    } catch (Exception ex) { }
+                    } catch (Exception) { }
                 }
 
-            } catch (Exception ex) { }
+            } catch (Exception) { }
         }
 
         public int PrefBoxWidth { get { return PrefBox.Width; } }
