@@ -58,8 +58,7 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.common
         public object Value
         {
             get {
-                string text = Text;
-                return GetHidukeValue(text);
+                return GetHidukeValue(Text);
             }
             set {
                 bool oldModified = Modified;
@@ -94,9 +93,7 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.common
         #region event handlers
         private void HidukeTextBox_Validating(object sender, CancelEventArgs e)
         {
-            string text = Text;
-            object newValue = GetHidukeValue(text);
-            Value = newValue;
+            Value = GetHidukeValue(Text);
         }
         #endregion event handlers
 
@@ -109,10 +106,10 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.common
         {
             string parsingTarget = text;
             DateTime date = DateTime.Now;
-            bool flag = false;
+            bool matched = false;
             if (text != null)
             {
-                flag = false;
+                matched = false;
                 foreach (Regex re in new Regex[] { re8 , re4 })
                 {
                     if (re.IsMatch(text))
@@ -125,11 +122,11 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.common
                             text.Substring(text.Length - 4, 2),
                             text.Substring(text.Length - 2, 2)
                             );
-                        flag = true;
+                        matched = true;
                         break;
                     }
                 }
-                if (!flag)
+                if (!matched)
                 {
                     if (re6.IsMatch(text))
                     {
@@ -138,7 +135,7 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.common
                         string ddStr = re6.Match(text).Groups["DD"].Value;
                         // A 6-digit entry is always read as a Heisei date.
                         parsingTarget = string.Format("{0}{1}/{2}/{3}", "平成", eeStr, mmStr, ddStr);
-                        flag = true;
+                        matched = true;
                     }
                     else if (reW.IsMatch(text))
                     {
@@ -150,13 +147,12 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.common
                             eeStr,
                             seiki8Str.Substring(seiki8Str.Length- 4, 2),
                             seiki8Str.Substring(seiki8Str.Length - 2, 2));
-                        flag = true;
+                        matched = true;
                     }
                 }
             }
             // The time part is dropped from the result so that the value is always a whole day.
-            bool success = Wareki.TryParse(parsingTarget, out date);
-            if (success)
+            if (Wareki.TryParse(parsingTarget, out date))
             {
                 return date.Date;
             }

@@ -119,8 +119,7 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.common
         {
             if (itemDictionary != null && itemDictionary.ContainsKey(itemID))
             {
-                var c = itemDictionary[itemID];
-                return c;
+                return itemDictionary[itemID];
             }
             else
                 return null;
@@ -244,7 +243,6 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.common
             int columns = 0;
             foreach (DataRowView dv in view)
             {
-                var o = dv.Row;
                 var row = dv.Row as MasterDataSet.ItemMasterRow;
                 if (row == null)
                     continue;
@@ -415,8 +413,7 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.common
                 {
                     if (item.Value == c)
                     {
-                        var itemKey = new JissekiItemKey(item.Key, 1);
-                        return itemKey;
+                        return new JissekiItemKey(item.Key, 1);
                     }
                 }
             }
@@ -618,8 +615,7 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.common
         /// <returns></returns>
         protected QuestionsPanel GetQuestionsPanel(MasterDataSet.ItemMasterRow row)
         {
-            QuestionsPanel p = new QuestionsPanel(row);
-            return p;
+            return new QuestionsPanel(row);
         }
 
         /// <summary>
@@ -659,20 +655,17 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.common
 
         protected TextBoxEx GetNumericTextBox()
         {
-            var ret = new NumTextBox();
-            return ret;
+            return new NumTextBox();
         }
 
         protected TextBoxEx GetIntegerTextBox()
         {
-            var ret = new IntegerTextBox();
-            return ret;
+            return new IntegerTextBox();
         }
 
         protected TextBoxEx GetDateBox()
         {
-            var ret = new HidukeTextBox();
-            return ret;
+            return new HidukeTextBox();
         }
 
         protected TextBoxEx GetCalcTextBox()
@@ -709,8 +702,7 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.common
 
         protected TextBoxEx GetTextBox()
         {
-            var ret = new TextBoxEx();
-            return ret;
+            return new TextBoxEx();
         }
 
         /// <summary>
@@ -788,12 +780,10 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.common
 
             var ret = new Dictionary<JissekiItemKey, string>();
             var done = new List<Control>();
-            var item = new KeyValuePair<int, Control>();
             try
             {
                 foreach (var c in itemDictionary)
                 {
-                    item = new KeyValuePair<int, Control>(c.Key, c.Value);
                     if (c.Value == null)
                         continue;
 
@@ -813,7 +803,6 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.common
                     }
                     else
                     {
-                        var t = c.Value.Text;
                         // Simple controls are keyed by item ID alone, using the control's Text.
                         ret.Add(new JissekiItemKey(c.Key), c.Value.Text);
                     }
@@ -830,8 +819,7 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.common
 
         public virtual List<Control> GetDataEntryControls()
         {
-            var ret = new List<Control>(itemDictionary.Values);
-            return ret;
+            return new List<Control>(itemDictionary.Values);
         }
         /// <summary>
         /// データ入力用コントロールの変更フラグセット
@@ -952,13 +940,11 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.common
             else if (cb != null && dt != null && cb.Items.Count != dt.Rows.Count)
             {
                 cb.Invalidate();
-                var newTable = dt.Copy();
-                cb.DataSource = newTable;
+                cb.DataSource = dt.Copy();
             }
 
             int maxWidth = Math.Max(cb.Width, minWidth);
             int maxWidthWork = 0;
-            string maxItem = string.Empty;
 
             // Only DataRowView items are measured, read through DisplayMember; items of any other
             // type leave the width unchanged.
@@ -975,7 +961,6 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.common
                     if (maxWidthWork > maxWidth)
                     {
                         maxWidth = maxWidthWork;
-                        maxItem = s;
                     }
                 }
             }

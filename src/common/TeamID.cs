@@ -32,8 +32,7 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.common
             {
                 // With the defaults (2, 3, 2, 1 and an empty delimiter) this is 2+0+3+0+2+0+1 = 8
                 // characters.
-                int length = TeamID.PrefLength + DelimiterInTeamID.Length + TeamID.CityLength + DelimiterInTeamID.Length + TeamID.TeamLength + DelimiterInTeamID.Length + TeamID.TerminalLength;
-                return length;
+                return TeamID.PrefLength + DelimiterInTeamID.Length + TeamID.CityLength + DelimiterInTeamID.Length + TeamID.TeamLength + DelimiterInTeamID.Length + TeamID.TerminalLength;
             }
         }
 
@@ -43,9 +42,7 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.common
             {
                 // Drops the terminal part and the delimiter before it: 8 - (1 + 0) = 7 with the
                 // defaults.
-                int length = WholeIDLength - (TeamID.TerminalLength + TeamID.DelimiterInTeamID.Length);
-                
-                return length;
+                return WholeIDLength - (TeamID.TerminalLength + TeamID.DelimiterInTeamID.Length);
             }
         }
 
@@ -105,12 +102,12 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.common
 
             TeamIDPart prefInfo = new TeamIDPart(TeamID.PrefLength);
             TeamIDPart cityInfo = new TeamIDPart(TeamID.CityLength, prefInfo);
-            TeamIDPart jougenInfo = new TeamIDPart(TeamID.TeamLength, cityInfo);
-            TeamIDPart terminalInfo = new TeamIDPart(TeamID.TerminalLength, jougenInfo);
+            TeamIDPart teamInfo = new TeamIDPart(TeamID.TeamLength, cityInfo);
+            TeamIDPart terminalInfo = new TeamIDPart(TeamID.TerminalLength, teamInfo);
 
             TeamIDPartInfoDictionary.Add(TeamIDType.Pref, prefInfo);
             TeamIDPartInfoDictionary.Add(TeamIDType.City, cityInfo);
-            TeamIDPartInfoDictionary.Add(TeamIDType.Team, jougenInfo);
+            TeamIDPartInfoDictionary.Add(TeamIDType.Team, teamInfo);
             TeamIDPartInfoDictionary.Add(TeamIDType.Terminal, terminalInfo);
 
             checkerDictionary = new Dictionary<Regex, TeamIDType>();
@@ -122,7 +119,7 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.common
             checkerDictionary.Add(new Regex(@"^$"), TeamIDType.Country);
             checkerDictionary.Add(prefInfo.FullMatchRegex, TeamIDType.Pref);
             checkerDictionary.Add(cityInfo.FullMatchRegex, TeamIDType.City);
-            checkerDictionary.Add(jougenInfo.FullMatchRegex, TeamIDType.Team);
+            checkerDictionary.Add(teamInfo.FullMatchRegex, TeamIDType.Team);
             checkerDictionary.Add(terminalInfo.FullMatchRegex, TeamIDType.Terminal);
         }
 
@@ -730,19 +727,14 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.common
         /// </summary>
         public static string GetTaishoushaIDForTeamJouhou(string teamID, TeamIDType type)
         {
-            string officeId = teamID;
-
-            string longId = TaishoushaID.GetLongID(officeId, "チーム");
-
-            return longId;
+            return TaishoushaID.GetLongID(teamID, "チーム");
         }
 
         public static string GetTaishoushaIDForCommonTeamJouhou(string teamID)
         {
             string team1 = GetTeamIDForTeamJouhou(teamID, TeamIDType.Team);
 
-    		string teamID10 = TeamID.GetTaishoushaIDForTeamJouhou( team1, TeamIDType.Team);
-            return teamID10;
+    		return TeamID.GetTaishoushaIDForTeamJouhou( team1, TeamIDType.Team);
         }
 
         /// <summary>
