@@ -158,8 +158,8 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.common.Hiyou
 
                 // Item 23 is the visit duration in minutes. A visit without one fails the whole
                 // calculation.
-                JissekiDataSet.JissekiRow jtaishoushashosu = jissekiTable.FindByTaishoushaIDItemSubNoItemID(taishoushaID, itemSubNo, (int)JissekiDataSet.JissekiItemID.HoumonShoyouJikan); // 訪問所要時間
-                if (jtaishoushashosu == null)
+                JissekiDataSet.JissekiRow shoyouJikanRow = jissekiTable.FindByTaishoushaIDItemSubNoItemID(taishoushaID, itemSubNo, (int)JissekiDataSet.JissekiItemID.HoumonShoyouJikan); // 訪問所要時間
+                if (shoyouJikanRow == null)
                 {
                     args.HoumonHiyouStatus = "所要時間不明";
                     args.KeisanKahi = false;
@@ -167,12 +167,12 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.common.Hiyou
                     return false;
                 }
 
-                if (jtaishoushashosu != null)
+                if (shoyouJikanRow != null)
                 {
                     decimal h訪問職種所要時間 = 0;
                     // A zero duration is rejected as well as a non-numeric one, so no visit is
                     // costed at 0.
-                    if (!Decimal.TryParse(jtaishoushashosu.ItemValue, out h訪問職種所要時間) || h訪問職種所要時間 == 0)
+                    if (!Decimal.TryParse(shoyouJikanRow.ItemValue, out h訪問職種所要時間) || h訪問職種所要時間 == 0)
                     {
                         args.HoumonHiyouStatus = "所要時間不正";
                         args.KeisanKahi = false;
@@ -209,8 +209,8 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.common.Hiyou
                         string shokushu = houmonRow.ItemValue;
                         // The hourly rate is looked up per team and year, with the item ID taken
                         // from the staff type under "チーム費用".
-                        JissekiDataSet.JissekiRow jtaishoushatanka = JissekiDataSet.Master.Jisseki.FindByTaishoushaIDItemSubNoItemID(teamID, nendo, MasterDataSet.GetItemID("チーム費用", shokushu));
-                        if (jtaishoushatanka == null)
+                        JissekiDataSet.JissekiRow tankaRow = JissekiDataSet.Master.Jisseki.FindByTaishoushaIDItemSubNoItemID(teamID, nendo, MasterDataSet.GetItemID("チーム費用", shokushu));
+                        if (tankaRow == null)
                         {
                             args.HoumonHiyouStatus = string.Format("職種単価不明({0})", shokushu);
                             args.KeisanKahi = false;
@@ -226,7 +226,7 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.common.Hiyou
                         decimal h職種単価 = 0;
                         // If parsing fails, the rate stays 0 and the row is charged 0 yen without
                         // any error.
-                        if (!Decimal.TryParse(jtaishoushatanka.ItemValue, out h職種単価))
+                        if (!Decimal.TryParse(tankaRow.ItemValue, out h職種単価))
                         {
                             // 格納前に検査しているので、ここにはこない。
                         }
