@@ -579,12 +579,11 @@ namespace fensaRex.ShokiShuuchuuJissekiKanri.Team
             // A prefix match means that a team ID which is the prefix of another team's ID matches
             // that team's members too.
             var memberIDs = taishoushaIDList0.Where(x => x.StartsWith(teamID) && !x.Contains("チーム"));
-            var memberIDsToNarrow = taishoushaIDList0.Where(x => x.StartsWith(teamID) && !x.Contains("チーム"));
             string nendoText = tankaNendo.ToGengouNendo();
 
             var tankaNendoRows = JissekiDataSet.Master.Jisseki.AsEnumerable().Where(x => x.ItemID == (int)JissekiDataSet.JissekiItemID.TankaNendo && !string.IsNullOrEmpty(x.ItemValue) && x.ItemValue.Equals(nendoText));
             var tankaNendoIDs = tankaNendoRows.Select(x => x.TaishoushaID);
-            var membersInTankaNendo = memberIDsToNarrow.Intersect(tankaNendoIDs);
+            var membersInTankaNendo = memberIDs.Intersect(tankaNendoIDs);
 
 
             return new IEnumerable<string>[] { memberIDs, membersInTankaNendo };
